@@ -1,0 +1,42 @@
+using UnityEngine;
+
+public class ButtonRenderer : SlideMessage {
+
+    protected ActionClickHandler clickHandler;
+    protected bool enabled = false;
+
+    
+
+    public ButtonRenderer(Vector2 pp, float ww, float hh, string c, ActionClickHandler ch, MultiResSkin skin) :
+        base(pp, ww, hh, c, skin, false) {
+        clickHandler = ch;
+        enabled = true;
+    }
+
+    /*
+     * Important: Renderer uses message as caption 
+     * */
+    public override void addRendererAction(string name, ActionClickHandler handler, bool enabled) {
+        message = name;
+        this.enabled = enabled;
+        clickHandler = handler;
+    }
+
+    public void setEnabled(bool flag) {
+        enabled = flag;
+    }
+
+    public void setCaption(string capt) {
+        message = capt;
+    }
+
+    protected override void renderInternalControl() {
+        GUI.enabled = enabled;
+        if (enabled && GUI.Button(destRect, message)) {
+            if (clickHandler != null) {
+                clickHandler();
+            }
+        }
+        GUI.enabled = true;
+    }
+}

@@ -1,0 +1,64 @@
+using UnityEngine;
+
+public class ColorPlayerRenderer : GUIRendererObject {
+
+    private Texture backgroundTexture;
+    private string playerName;
+    private string hintText;
+    private Rect drawRect;
+    private Rect labelRect;
+    private Rect hintRect;
+
+    private int playerId;
+
+    private float scWHalf;
+    private float scHHalf;
+
+    private float speedFactor = 2f;
+    private float heightTitleFactor = 0.2f;
+
+    public ColorPlayerRenderer(Texture text, string pn, string ht, MultiResSkin skin, int playerId)
+        : base(skin) 
+        {
+        
+
+        
+        scWHalf = Screen.width / 2.0f;
+        scHHalf = Screen.height / 2.0f;
+        this.playerId = playerId;
+        playerName = pn;
+        hintText = ht;
+        backgroundTexture = text;
+        updateInternal();
+    }
+
+    public override void addRendererAction(string name, ActionClickHandler handler, bool enab) {
+
+    }
+
+    protected override void updateInternal() {
+        if (playerId == 0) {
+            drawRect = new Rect(currentX, currentY, scWHalf, Screen.height);
+        }
+        else {
+            drawRect = new Rect(currentX + scWHalf, currentY, scWHalf, Screen.height);
+        }
+
+        labelRect = new Rect(drawRect.x, drawRect.y, drawRect.width, drawRect.height * heightTitleFactor);
+        hintRect = new Rect(labelRect.x, labelRect.y + labelRect.height, labelRect.width, labelRect.height);
+    }
+
+    public override float getWidth() {
+        return drawRect.width;
+    }
+
+    public override float getHeight() {
+        return drawRect.height;
+    }
+
+    public override void renderInternal() {
+        GUI.DrawTexture(drawRect, backgroundTexture);
+        GUI.Label(labelRect, playerName);
+        GUI.Label(hintRect, hintText);
+    }
+}

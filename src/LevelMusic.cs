@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class LevelMusic : MonoBehaviour
+{
+	public int levelId;
+	public AudioClip clip;
+}
