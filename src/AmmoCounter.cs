@@ -42,12 +42,12 @@ public class AmmoCounter : ClickableImage {
         ammoInfo.updateLocation();
     }
 
-    public override void show(ShowDirection dir, bool fade) {
+    public override void show(ShowDirection dir, bool fade = false) {
         base.show(dir, fade);
         ammoInfo.show(dir, fade);
     }
 
-    public override void hide(ShowDirection dir, bool fade) {
+    public override void hide(ShowDirection dir, bool fade = false) {
         base.hide(dir, fade);
         ammoInfo.hide(dir, fade);
     }

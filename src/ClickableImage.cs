@@ -22,7 +22,7 @@ public class ClickableImage : GUIRendererObject, ClickableControl {
     protected Color enabledColor = new Color( 1f, 1f, 1f, 1f );
 	
     
-    public ClickableImage(Texture texture, float scale, float posx, float posy, ActionClickHandler handler, bool enabled) {
+    public ClickableImage(Texture texture, float scale, float posx, float posy, ActionClickHandler handler = null, bool enabled = true) {
         
         
         gtexture = texture;

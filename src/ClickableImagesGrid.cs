@@ -45,7 +45,7 @@ public class ClickableImagesGrid : GUIRendererObject, ClickableControl {
     }
 
 
-    public void addButton(Texture txt, ActionClickHandler handler, bool enabled) {
+    public void addButton(Texture txt, ActionClickHandler handler, bool enabled = true) {
         updateCurrentPosAndScale(txt);
         ClickableImage ci = new ClickableImage(txt, scale, currentX, currentY, handler, enabled);
         buttons.Add(ci);

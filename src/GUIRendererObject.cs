@@ -380,7 +380,7 @@ public abstract class GUIRendererObject {
 	/// <param name='handler'>
 	/// Handler.
 	/// </param>
-	public abstract void addRendererAction(string name, ActionClickHandler handler, bool enabled);
+	public abstract void addRendererAction(string name, ActionClickHandler handler, bool enabled = true);
 	
 	
 	public abstract float getHeight();

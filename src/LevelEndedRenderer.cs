@@ -304,7 +304,7 @@ public class LevelEndedRenderer : GUIComplexScreen {
 		                                     twoButtonsHeight,topPadding);
 		leftButtonsMain.addButton(replayTxt, new ActionClickHandler(onReplay), true);
 
-		if (reason == ShowReason.SUCCESS && m != EndLevelMode.MULTIPLAYER) {
+		if (reason == ShowReason.WON && m != EndLevelMode.MULTIPLAYER) {
 			leftButtonsMain.addButton(nextLevelTxt, new ActionClickHandler(onNextLevel), true);
 		}
 
@@ -352,7 +352,7 @@ public class LevelEndedRenderer : GUIComplexScreen {
 		medalsButton = new ClickableImage(medalsTxt, currentButtonScale, mxPosition, myPosition,
 		                                        null, true);
 
-		if (reason == ShowReason.SUCCESS) {
+		if (reason == ShowReason.WON) {
 			addRendererIfNeeded(medalsButton);
 		}
 
@@ -371,7 +371,7 @@ public class LevelEndedRenderer : GUIComplexScreen {
 			}
 		}
 
-		if (reason == ShowReason.SUCCESS) {
+		if (reason == ShowReason.WON) {
 			addRendererIfNeeded(medalsGrid);
 		}
 
@@ -392,7 +392,7 @@ public class LevelEndedRenderer : GUIComplexScreen {
 		float mh = 0.32f * backRect.height / Screen.height;
 		string txt = " FAILED!";
 
-		if (reason == ShowReason.SUCCESS) {
+		if (reason == ShowReason.WON) {
 			if (m != EndLevelMode.MULTIPLAYER) {
 				txt = " COMPLETED!";
 			} else {
@@ -411,10 +411,10 @@ public class LevelEndedRenderer : GUIComplexScreen {
 
 		string msTxt = string.Empty;
 
-		if (reason == ShowReason.SUCCESS && m != EndLevelMode.MULTIPLAYER) {
+		if (reason == ShowReason.WON && m != EndLevelMode.MULTIPLAYER) {
 			msTxt = "SCORE: " + score + "\nTIME: " 
 				+ gameManager.formatTimeString(time);
-		} else if (reason == ShowReason.SUCCESS && m == EndLevelMode.MULTIPLAYER) {
+		} else if (reason == ShowReason.WON && m == EndLevelMode.MULTIPLAYER) {
 			msTxt = "Good job!";
 		} else if (reason == ShowReason.LOST_KILLE_ALIED) {
 			msTxt = "YOU SHOULDN'T KILL YOUR SOLDIERS";

@@ -69,6 +69,7 @@ public class MainMenu : GUIComplexScreen {
     private float likeButtonX = 0.8f;
 
     private bool loading = false;
+    private bool showingAnimation = true;
 
     private Vector2 firstColumnPosition;
     private Vector2 secondColumnPosition;
@@ -139,6 +140,7 @@ public class MainMenu : GUIComplexScreen {
         secondColumnPosition = new Vector2(3.0f * buttonsSideMargin / 5.0f + twoButtonsWidth, twoButtonsY);
         rightButtonsMain = new ClickableImagesGrid(1, 2, secondColumnPosition, twoButtonsWidth, twoButtonsHeight, topPadding);
         rightButtonsMain.addButton(multiPlayerButton, new ActionClickHandler(onMultiPlayer));
+        rightButtonsMain.addButton(leaderboardButton, new ActionClickHandler(onLeaderboard));
         rightButtonsMain.setShowingSpeedFactor(defaultShowingSpeed);
         addRendererIfNeeded(rightButtonsMain);
         addClickable(rightButtonsMain);

@@ -14,7 +14,7 @@ public class OptionsRenderer : GUIRendererObject {
 	
 
 	
-	public OptionsRenderer(MultiResSkin multiResSkin, string caption, int cols, int rows, float tmarg, float lmarg, float bmarg):base(multiResSkin){
+	public OptionsRenderer(MultiResSkin multiResSkin, string caption, int cols, int rows, float tmarg = 0.25f, float lmarg = 0.125f, float bmarg = 0.03f):base(multiResSkin){
 		this.setShowingSpeedFactor(2);
 		
 		topMarginPercentage = tmarg;
@@ -67,7 +67,7 @@ public class OptionsRenderer : GUIRendererObject {
 	/// <param name='handler'>
 	/// Handler.
 	/// </param>
-	public  override void addRendererAction(string name, ActionClickHandler handler, bool enabled){
+	public  override void addRendererAction(string name, ActionClickHandler handler, bool enabled = true){
 		buttonsGrid.addButton(name, handler, enabled);
 	}// end addAction
 	

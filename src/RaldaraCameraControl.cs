@@ -500,7 +500,7 @@ public class RaldaraCameraControl : GUIComplexScreen
      */
     private string getMessageForMode( ViewMode mode )
     {
-        if (mode == ViewMode.CAMERA)
+        if (mode == ViewMode.SHOOT)
         {
             return "Shoot mode active,\nSlide over the screen to kill the ENEMY.";
         }	
@@ -555,7 +555,7 @@ public class RaldaraCameraControl : GUIComplexScreen
         BelongTo playerfraction = gameManager.getCurrentFraction();
         if (currentPlaymode == PlayMode.MULTIPLAYER_ONE_SCREEN)
         {
-            playerfraction = (playerIndex == 0)?BelongTo.ENEMY:BelongTo.ALIED;
+            playerfraction = (playerIndex == 0)?BelongTo.AXIS:BelongTo.ALIES;
         }
         GameObject playerPrefab = gameManager.getShooterPrefabForCurrentWeapon(playerfraction);
         GameObject player = (GameObject)Instantiate(playerPrefab, initialPlayerPosition[playerIndex], initialPlayerRotation[playerIndex]);

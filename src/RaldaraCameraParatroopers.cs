@@ -174,8 +174,8 @@ public class RaldaraCameraParatroopers : RaldaraCameraControl
 		
 		levelEndedControll.initControls(reason, medals, levelTitle, currentScore, time, getLevelType(), 0, string.Empty, string.Empty);
 		
-		// Records are stored only outside the DEFAULT end mode.
-		if ((int)levelEndMode != (int)EndLevelMode.DEFAULT)
+		// Records are stored only outside the CAMPAIGN end mode.
+		if ((int)levelEndMode != (int)EndLevelMode.CAMPAIGN)
 		{
 			storeRecord(reason, medals, currentScore, time);
 		}
@@ -221,9 +221,9 @@ public class RaldaraCameraParatroopers : RaldaraCameraControl
 	
 	protected override void initOptions ()
 	{
-		// The DEFAULT end mode keeps the base options menu; other modes get a menu with restart,
+		// The CAMPAIGN end mode keeps the base options menu; other modes get a menu with restart,
 		// return to menu and back to game.
-		if ((int)levelEndMode == (int)EndLevelMode.DEFAULT)
+		if ((int)levelEndMode == (int)EndLevelMode.CAMPAIGN)
 		{
 			base.initOptions();
 		}

@@ -6,7 +6,7 @@ public class SlideMessage : GUIRendererObject {
 	protected Rect locationRect, destRect;
 	protected bool fullScreen;
 	protected bool withShadow;
-	public SlideMessage(Vector2 loc, float ww, float hh, string mess, MultiResSkin skin, bool fs) : base(skin){
+	public SlideMessage(Vector2 loc, float ww, float hh, string mess, MultiResSkin skin, bool fs = false) : base(skin){
 		message = mess;
 		fullScreen = fs;
 		locationRect = new Rect(Screen.width * loc.x, Screen.height *loc.y, Screen.width * ww, Screen.height * hh);

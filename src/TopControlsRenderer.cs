@@ -58,7 +58,7 @@ public class TopControlsRenderer : GUIRendererObject, ClickableControl
 		}
 	}
 	
-	public override void addRendererAction(string name, ActionClickHandler handler, bool enabled) {	
+	public override void addRendererAction(string name, ActionClickHandler handler, bool enabled = true) {	
 		float advertOffset = gameManager.hasAdvert? gameManager.advertMargin * Screen.height : 0;
 		if(name == "OPTIONS") {
 			toolsOption = new ClickableImage(optionsTexture,scale,defMargin, defMargin+advertOffset, handler, enabled);
