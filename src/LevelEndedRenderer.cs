@@ -341,6 +341,8 @@ public class LevelEndedRenderer : GUIComplexScreen {
 
 		leaderboardsButton = new ClickableImage(leaderboardsTxt, currentButtonScale, lxPosition, leaderboardY, 
 		                                        new ActionClickHandler(onLeaderboards), true);
+		addRendererIfNeeded(leaderboardsButton);
+		addClickable(leaderboardsButton);
 
 		medalsMargin *= Screen.height;
 

@@ -12,7 +12,7 @@ public class ParatrooperGroundCollider : MonoBehaviour
 	}
 
 	void Start() {
-		gameEngine = (GameObject.Find("Main Camera").GetComponent("GameEngineParatroopers")) as GameEngineParatroopers;
+		gameEngine = GameObject.Find("Main Camera").GetComponent<GameEngineParatroopers>();
 		gameManager = GameManagerScript.getGameManager();
 	}
 

@@ -115,7 +115,7 @@ public class PersistentDataLoader
     private string RECORD_KEY = "RECORD_KEY";
     private char[] separator = new char[] { '|' };
     private ArrayList[] levelLists = null; 
-    private bool hasStoredData;
+    private bool[] hasStoredData;
 
 	public PersistentDataLoader()
 	{
@@ -125,7 +125,7 @@ public class PersistentDataLoader
         levelLists[1] = new ArrayList();
 
         // init
-        hasStoredData = false;
+        hasStoredData = new bool[2];
 
         // load initial values number of money
         getStoredMoney(BelongTo.ALIES);
@@ -206,7 +206,7 @@ public class PersistentDataLoader
     {
         ArrayList levels = getArrayListForFraction(fraction);
 
-        return this.hasStoredData || levels.Count > 1;
+        return this.hasStoredData[(int)fraction] || levels.Count > 1;
     }
 
     public float getStoredMoney(BelongTo fraction)
@@ -215,7 +215,7 @@ public class PersistentDataLoader
 
         if (storedMoney != -1)
         {
-            hasStoredData = true;
+            hasStoredData[(int)fraction] = true;
         }
     
         return storedMoney;
@@ -227,7 +227,7 @@ public class PersistentDataLoader
 
         if (storedPoints != -1)
         {
-            hasStoredData = true;
+            hasStoredData[(int)fraction] = true;
         }
 
         return storedPoints;

@@ -267,7 +267,7 @@ public class RaldaraCameraControl : GUIComplexScreen
     private IEnumerator hidePrisoners(float tt)
     {
         yield return new WaitForSeconds(tt);
-        prisonersFreeImage.hide(ShowDirection.STAY);
+        prisonersFreeImage.hide(ShowDirection.STAY, true);
     }
 
     protected void initInAppPurchases()
@@ -1063,7 +1063,7 @@ public class RaldaraCameraControl : GUIComplexScreen
         }
         if (!levelTitleRenderer.isHidden())
         {
-            levelTitleRenderer.hide(ShowDirection.STAY);
+            levelTitleRenderer.hide(ShowDirection.STAY, true);
         }
     }
 

@@ -20,7 +20,8 @@ public class Texture2D : Texture {
 	public void Apply() { }
 }
 
-// One recorded GUI call: kind is texture, label, box, button or textfield; text is the string or the texture's name.
+// One recorded GUI call: kind is texture, label, box, button or textfield; text is the string or the texture's name;
+// rect is where it shows on screen, cut to the open group's area as the engine clips it.
 public class GuiDraw {
 	public string kind, text;
 	public Rect rect;
@@ -38,13 +39,21 @@ public static class GUI {
 	public static bool enabled = true;
 	internal static Vector2 groupOffset;
 	internal static float angle;
-	internal static Stack<Vector2> groups = new Stack<Vector2>();
+	// Each open group: the offset before it and its area on screen, which cuts what is drawn inside it.
+	internal static Stack<KeyValuePair<Vector2, Rect>> groups = new Stack<KeyValuePair<Vector2, Rect>>();
 
 	static GuiDraw Draw(string kind, Rect r, string text) {
 		var d = new GuiDraw { kind = kind, text = text, enabled = enabled, color = color, angle = angle,
-			rect = new Rect(r.x + groupOffset.x, r.y + groupOffset.y, r.width, r.height) };
+			rect = Cut(new Rect(r.x + groupOffset.x, r.y + groupOffset.y, r.width, r.height)) };
 		Host.draws.Add(d);
 		return d;
+	}
+	static Rect Cut(Rect r) {
+		if (groups.Count == 0) return r;
+		Rect a = groups.Peek().Value;
+		float x = System.Math.Max(r.x, a.x), y = System.Math.Max(r.y, a.y);
+		return new Rect(x, y, System.Math.Max(0, System.Math.Min(r.x + r.width, a.x + a.width) - x),
+			System.Math.Max(0, System.Math.Min(r.y + r.height, a.y + a.height) - y));
 	}
 	static bool Hit(GuiDraw d, Vector2 point) { return enabled && d.rect.Contains(point); }
 
@@ -60,8 +69,11 @@ public static class GUI {
 		if (Host.typedText != null && Hit(d, Host.focusPoint)) { d.text = Host.typedText; return Host.typedText; }
 		return text;
 	}
-	public static void BeginGroup(Rect position) { groups.Push(groupOffset); groupOffset += new Vector2(position.x, position.y); }
-	public static void EndGroup() { groupOffset = groups.Pop(); }
+	public static void BeginGroup(Rect position) {
+		groups.Push(new KeyValuePair<Vector2, Rect>(groupOffset, Cut(new Rect(position.x + groupOffset.x, position.y + groupOffset.y, position.width, position.height))));
+		groupOffset += new Vector2(position.x, position.y);
+	}
+	public static void EndGroup() { groupOffset = groups.Pop().Key; }
 }
 
 public static class GUIUtility {

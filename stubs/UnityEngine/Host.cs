@@ -77,12 +77,7 @@ public static class Host {
 		frame++;
 		Time.deltaTime = deltaTime;
 		Time.time += deltaTime;
-		foreach (MonoBehaviour b in Live()) {
-			if (b.started) continue;
-			b.started = true;
-			object r = Call(b, "Start");
-			if (r is IEnumerator) StartCoroutine(b, (IEnumerator)r);
-		}
+		StartNew();
 		foreach (MonoBehaviour b in Live()) Call(b, "FixedUpdate");
 		foreach (Rigidbody body in Object.FindSceneObjectsOfType(typeof(Rigidbody)).Cast<Rigidbody>()) {
 			if (body.isKinematic || !body.gameObject.active) continue;
@@ -102,7 +97,18 @@ public static class Host {
 		foreach (var d in destroyQueue.Where(d => d.Value <= Time.time + 1e-4f).ToList()) { destroyQueue.Remove(d); DestroyNow(d.Key); }
 		Array.Clear(Input.down, 0, 3); Array.Clear(Input.up, 0, 3); Input.keysDown.Clear(); Input.touches = new Touch[0];
 		typedText = null;
-		if (pendingLevel != null) { int level = pendingLevel.Value; pendingLevel = null; LoadLevel(level); }
+		if (pendingLevel != null) { int level = pendingLevel.Value; pendingLevel = null; StartNew(); LoadLevel(level); }
+	}
+
+	// Start for behaviours not yet started; also run before a level load ends the frame, as the engine starts
+	// objects made during the frame (one kept by DontDestroyOnLoad in its Start survives the load).
+	static void StartNew() {
+		foreach (MonoBehaviour b in Live()) {
+			if (b.started) continue;
+			b.started = true;
+			object r = Call(b, "Start");
+			if (r is IEnumerator) StartCoroutine(b, (IEnumerator)r);
+		}
 	}
 
 	/// <summary>Runs frames until the given seconds of game time have passed.</summary>

@@ -37,7 +37,9 @@ public class Object {
 			if (type.IsInstanceOfType(go)) found.Add(go);
 			foreach (Component c in go.components) if (type.IsInstanceOfType(c)) found.Add(c);
 		}
-		return found.ToArray();
+		var typed = (Object[])Array.CreateInstance(type, found.Count);  // typed as asked, as the engine returns it
+		found.CopyTo(typed);
+		return typed;
 	}
 }
 
