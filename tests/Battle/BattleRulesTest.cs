@@ -1,0 +1,56 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class BattleRulesTest : Game {
+	static GameObject Throw() {
+		Host.MouseDown(250, 400);
+		Host.MouseDrag(403, 231);
+		Host.Wait(1);
+		Host.MouseUp(403, 231);
+		return GameObject.Find("Grenade(Clone)");
+	}
+
+	static void Fight() {
+		Host.Wait(10);
+	}
+
+	[Fact]
+	public void MedalsAndPointsGoByShotsBeyondTheTableNone() {
+		GameEngine engine = BattleLevel.Load(prefab, BelongTo.ALIES).GetComponent<GameEngine>();
+		Assert.Equal(3, engine.getMedalsNumber(1));
+		Assert.Equal(0, engine.getMedalsNumber(4));
+		Assert.Equal(300 + 10, engine.getPointsNumber(1, 60));
+		Assert.Equal(100 + 1, engine.getPointsNumber(4, 600));
+	}
+
+	[Fact]
+	public void ABlastThatKillsTheLastEnemyAndOwnSoldierLoses() {
+		BattleLevel.Load(prefab, BelongTo.ALIES);
+		Fight();
+		GameObject grenade = Throw();
+		Host.Wait(4.2f);
+		Collider blast = grenade.transform.Find("Collider").collider;
+		foreach (string soldier in new[] { "Enemy1", "Enemy2", "Prisoner" }) Host.Trigger(blast, GameObject.Find(soldier).collider, true);
+		Host.Wait(2.5f);
+		Assert.Contains("BATTLE 1 FAILED!", Host.DrawnTexts());
+		Assert.Contains("YOU SHOULDN'T KILL YOUR SOLDIERS", Host.DrawnTexts());
+		Assert.Equal(200, Manager.getTotalPoints());
+		Assert.Equal(BelongTo.AXIS, Manager.getBelongToForBattle(0));
+		Assert.DoesNotContain("OpenFeint: score", printed.ToString());
+	}
+
+	[Fact]
+	public void FiveThrowsWithoutWinningLoseWithTooManyShots() {
+		BattleLevel.Load(prefab, BelongTo.ALIES);
+		Fight();
+		for (int i = 0; i < 5; i++) {
+			Assert.DoesNotContain("YOU USED TOO MANY SHOTS", Host.DrawnTexts());
+			Throw();
+			Host.Wait(9);
+		}
+		Assert.Contains("BATTLE 1 FAILED!", Host.DrawnTexts());
+		Assert.Contains("YOU USED TOO MANY SHOTS", Host.DrawnTexts());
+		Assert.Equal(5, Manager.getCurrentWeapon().getOwnedNumber());
+	}
+}
