@@ -4,8 +4,8 @@ using System.Collections.Generic;
 
 namespace UnityEngine {
 
-public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
-public enum TextureWrapMode { Repeat, Clamp }
+public enum ScaleMode { StretchToFill, ScaleToFit }
+public enum TextureWrapMode { Repeat }
 
 public class GUISkin : Object { }
 

@@ -26,7 +26,6 @@ public struct Vector2 {
 public struct Vector3 {
 	public float x, y, z;
 	public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-	public Vector3(float x, float y) { this.x = x; this.y = y; this.z = 0; }
 	public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
 	public static Vector3 one { get { return new Vector3(1, 1, 1); } }
 	public static Vector3 up { get { return new Vector3(0, 1, 0); } }
@@ -188,6 +187,5 @@ public static class Mathf {
 public static class Random {
 	internal static System.Random source = new System.Random(1);
 	public static float value { get { return (float)source.NextDouble(); } }
-	public static float Range(float min, float max) { return min + (max - min) * value; }
 }
 }

@@ -72,7 +72,6 @@ public class WaitForSeconds : YieldInstruction {
 public class MonoBehaviour : Behaviour {
 	internal bool awoken, started;
 	public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine); }
-	public void StopAllCoroutines() { Host.coroutines.RemoveAll(c => c.owner == this); }
 }
 
 public class GameObject : Object {
@@ -164,7 +163,6 @@ public class Transform : Component {
 		get { return parentTransform == null ? localRotation : parentTransform.rotation * localRotation; }
 		set { localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
 	}
-	public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 	public Vector3 lossyScale { get { return parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); } }
 
 	public Transform Find(string path) {

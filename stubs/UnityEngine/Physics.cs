@@ -66,9 +66,7 @@ public struct Bounds {
 	public Vector3 extents { get { return size * 0.5f; } }
 }
 
-public class FixedJoint : Component {
-	public Rigidbody connectedBody;
-}
+public class FixedJoint : Component { }
 
 public struct ContactPoint {
 	public Vector3 point;

@@ -69,7 +69,7 @@ public static class PlayerPrefs {
 	public static string GetString(string key, string defaultValue) { return Get(key, defaultValue); }
 }
 
-public enum KeyCode { None, Escape }
+public enum KeyCode { Escape }
 public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 public struct Touch {

@@ -37,16 +37,16 @@ public class SceneryTest : Game {
 			if (frame == 20) Assert.True(ship.position == new Vector3(2, 1, 2));
 			if (frame == 39) {
 				Assert.True(trooper.position == new Vector3(10, 0, 0));
-				Assert.Equal(0, gate.eulerAngles.y, 3);
+				Assert.Equal(0, gate.rotation.eulerAngles.y, 3);
 			}
-			if (frame == 80) Assert.InRange(gate.eulerAngles.y, 20, 35);
+			if (frame == 80) Assert.InRange(gate.rotation.eulerAngles.y, 20, 35);
 			if (frame == 100) Assert.Equal(15, Vector3.Distance(bomber.position, new Vector3(0, 3, 0)), 2);
 			if (frame == 219) Assert.True(Vector3.Distance(trooper.position, new Vector3(10, -1, 0).normalized * 100) < 0.01f);
 		}
 		Assert.InRange(high, 4.5f, 5);
 		Assert.InRange(low, -5, -4.5f);
 		Assert.Equal(7, turns);
-		Assert.Equal(43, gate.eulerAngles.y, 2);
+		Assert.Equal(43, gate.rotation.eulerAngles.y, 2);
 		Assert.True(Vector3.Distance(trooper.position, new Vector3(10, -1, 0).normalized * 150) < 0.01f);
 		float angle = 400 * 0.04f * Mathf.Deg2Rad;
 		Assert.True(Vector3.Distance(bomber.position, new Vector3(10 * Mathf.Cos(angle), 3, 10 * Mathf.Sin(angle))) < 0.01f);
