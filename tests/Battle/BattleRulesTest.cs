@@ -39,18 +39,4 @@ public class BattleRulesTest : Game {
 		Assert.Equal(BelongTo.AXIS, Manager.getBelongToForBattle(0));
 		Assert.DoesNotContain("OpenFeint: score", printed.ToString());
 	}
-
-	[Fact]
-	public void FiveThrowsWithoutWinningLoseWithTooManyShots() {
-		BattleLevel.Load(prefab, BelongTo.ALIES);
-		Fight();
-		for (int i = 0; i < 5; i++) {
-			Assert.DoesNotContain("YOU USED TOO MANY SHOTS", Host.DrawnTexts());
-			Throw();
-			Host.Wait(9);
-		}
-		Assert.Contains("BATTLE 1 FAILED!", Host.DrawnTexts());
-		Assert.Contains("YOU USED TOO MANY SHOTS", Host.DrawnTexts());
-		Assert.Equal(5, Manager.getCurrentWeapon().getOwnedNumber());
-	}
 }

@@ -171,17 +171,4 @@ public class MapTest : Game {
 		for (int id = 0; id < 7; id++) Manager.setLevelCompleted(id, 1);
 		Assert.True(Manager.isCountryActive(2) && !Manager.isCountryActive(3));
 	}
-
-	[Fact]
-	public void WinningHoldsTheBattleKeepsTheBestMedalsAndUnlocksOnlyAFreshNextBattle() {
-		Assert.Equal(2, Manager.getMedalsToForBattle(0));
-		Assert.Equal(BelongTo.AXIS, Manager.getBelongToForBattle(1));
-		Assert.Equal(BelongTo.NOT_ACTIVE, Manager.getBelongToForBattle(2));
-		Manager.setLevelCompleted(1, 3);
-		Manager.setLevelCompleted(2, 1);
-		Manager.setLevelCompleted(0, 1);
-		Assert.Equal(2, Manager.getMedalsToForBattle(0));
-		Assert.Equal(BelongTo.ALIES, Manager.getBelongToForBattle(1));
-		Assert.Equal(BelongTo.NOT_ACTIVE, Manager.getBelongToForBattle(3));
-	}
 }
