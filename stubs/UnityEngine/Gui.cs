@@ -29,7 +29,7 @@ public class GuiDraw {
 	public Color color;
 	public float angle;
 	public override string ToString() {
-		return kind + " \"" + text + "\" " + rect + (enabled ? "" : " disabled") + (angle != 0 ? " rotated " + angle.ToString("0") : "");
+		return kind + " \"" + text + "\" " + rect + (enabled ? "" : " disabled") + (color.a < 1 ? " faded" : "") + (angle != 0 ? " rotated " + angle.ToString("0") : "");
 	}
 }
 
