@@ -4,6 +4,7 @@
  */
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -33,6 +34,15 @@ public abstract class Game : IDisposable {
 		MainMenu menu = Level0.Build(prefab);
 		Host.Wait(2);
 		return menu;
+	}
+
+	/// <summary>SINGLE PLAYER, then CAMPAIGN; returns the two CONTINUE buttons drawn.</summary>
+	protected static GuiDraw[] OpenCampaign() {
+		Host.Click("singlePlayerButton");
+		Host.Wait(2);
+		Host.Click("campaignButton");
+		Host.Wait(2);
+		return Host.draws.Where(d => d.text == "continueGameButton").ToArray();
 	}
 
 	protected static GameManagerScript Manager { get { return GameManagerScript.getGameManager(); } }

@@ -10,14 +10,6 @@ public class CampaignTest : Game {
 		PlayerPrefs.SetString("WEAPONS_KEY" + side, "0:3");
 	}
 
-	static GuiDraw[] OpenCampaign() {
-		Host.Click("singlePlayerButton");
-		Host.Wait(2);
-		Host.Click("campaignButton");
-		Host.Wait(2);
-		return Host.draws.Where(d => d.text == "continueGameButton").ToArray();
-	}
-
 	[Fact]
 	public void ContinueOnlyWithThatSidesProgressAndNewGameClearsIt() {
 		Progress("ALIES");

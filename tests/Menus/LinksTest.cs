@@ -19,10 +19,7 @@ public class LinksTest : Game {
 		Host.Click("leaderboardButton");
 		Assert.EndsWith("OpenFeint: dashboard opened\n", printed.ToString());
 
-		Host.Click("singlePlayerButton");
-		Host.Wait(2);
-		Host.Click("campaignButton");
-		Host.Wait(2);
+		OpenCampaign();
 		Host.Click("returnButton");
 		Host.Wait(2);
 		Assert.Contains("campaignButton", Host.DrawnTexts());

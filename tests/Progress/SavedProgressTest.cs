@@ -5,14 +5,6 @@ using UnityEngine;
 using Xunit;
 
 public class SavedProgressTest : Game {
-	static GuiDraw[] OpenCampaign() {
-		Host.Click("singlePlayerButton");
-		Host.Wait(2);
-		Host.Click("campaignButton");
-		Host.Wait(2);
-		return Host.draws.Where(d => d.text == "continueGameButton").ToArray();
-	}
-
 	[Fact]
 	public void MoneyPointsBattlesWeaponsAndBestResultSurviveARestart() {
 		StartGame();
