@@ -1071,7 +1071,7 @@ public class RaldaraCameraControl : GUIComplexScreen
     {
         if (ammoCounter != null)
         {
-            ammoCounter.show(ShowDirection.STAY);
+            ammoCounter.show(ShowDirection.STAY, true);
         }
         if (remainingThrowsRender != null)
         {

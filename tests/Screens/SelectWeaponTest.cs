@@ -27,7 +27,9 @@ public class SelectWeaponTest : Game {
 		prefab.possibleShooters = prefab.possibleShooters.Concat(new[] { bazookaman }).ToArray();
 		BattleLevel.Load(prefab, BelongTo.ALIES);
 		Host.Wait(6);
-		OpenSelectWeapon();
+		Host.Click("ammoTexture");
+		Host.Wait(2);
+		Assert.Equal(10, Manager.getCurrentWeapon().getOwnedNumber());
 		Assert.Contains("PAGE 1 OF 2", Host.DrawnTexts());
 		Assert.Equal(new[] { "OWNED: 10", "OWNED: 1", "OWNED: 1" }, Host.DrawnTexts().Where(t => t.StartsWith("OWNED")));
 
