@@ -2,8 +2,8 @@ using UnityEngine;
 
 /*
  * Keeps a fast body from passing through thin colliders between two physics steps: when the body
- * moved further than its own smallest extent, a ray is cast over that movement, and a collider that
- * it crossed is handled in handleCollisionFound (by default, the body is put back at the hit point).
+ * moved further than its own smallest extent, a ray is cast over that movement, and the nearest collider
+ * it crossed, neither a trigger nor the body's own, is handled in handleCollisionFound (by default, the body is put back at the hit point).
  */
 public class DontGoThroughThings : MonoBehaviour {
 	protected Rigidbody myRigidbody;
@@ -21,10 +21,13 @@ public class DontGoThroughThings : MonoBehaviour {
 		Vector3 movementThisStep = transform.position - previousPosition;
 		float movementMagnitude = movementThisStep.magnitude;
 		if (movementMagnitude > minimumExtent) {
-			RaycastHit hitInfo;
-			if (Physics.Raycast(new Ray(previousPosition, movementThisStep), out hitInfo, movementMagnitude)
-				&& !hitInfo.collider.isTrigger && hitInfo.collider.attachedRigidbody != myRigidbody) {
-				handleCollisionFound(hitInfo, movementThisStep, movementMagnitude);
+			RaycastHit nearest = new RaycastHit();
+			foreach (RaycastHit hitInfo in Physics.RaycastAll(new Ray(previousPosition, movementThisStep), movementMagnitude)) {
+				if (!hitInfo.collider.isTrigger && hitInfo.collider.attachedRigidbody != myRigidbody
+					&& (nearest.collider == null || hitInfo.distance < nearest.distance)) nearest = hitInfo;
+			}
+			if (nearest.collider != null) {
+				handleCollisionFound(nearest, movementThisStep, movementMagnitude);
 			}
 		}
 		previousPosition = transform.position;

@@ -1,6 +1,7 @@
 // Stand-in of the Unity engine (not the engine): bodies that keep their values and move by velocity and gravity,
 // collider boxes for ray casts, contacts that the host reports, and a plain perspective camera;
 // written from what the game's scripts call. Nothing here solves physics.
+using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine {
@@ -9,11 +10,18 @@ public static class Physics {
 	public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 	internal const float fixedDeltaTime = 0.02f;
 
-	// Tests enabled colliders as axis-aligned boxes (size scaled by the transform) and returns the nearest hit;
-	// a box that holds the ray's origin is not hit.
+	// The nearest of RaycastAll's hits.
 	public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) {
 		hitInfo = new RaycastHit();
-		float best = distance;
+		foreach (RaycastHit hit in RaycastAll(ray, distance))
+			if (hitInfo.collider == null || hit.distance < hitInfo.distance) hitInfo = hit;
+		return hitInfo.collider != null;
+	}
+
+	// Tests enabled colliders as axis-aligned boxes (size scaled by the transform) and returns every hit;
+	// a box that holds the ray's origin is not hit.
+	public static RaycastHit[] RaycastAll(Ray ray, float distance) {
+		List<RaycastHit> hits = new List<RaycastHit>();
 		foreach (Collider c in Object.FindSceneObjectsOfType(typeof(Collider)).Cast<Collider>()) {
 			if (!c.enabled || !c.gameObject.active) continue;
 			Vector3 half = Vector3.Scale(c.size, c.transform.lossyScale) * 0.5f, centre = c.transform.position;
@@ -30,11 +38,10 @@ public static class Physics {
 				tmax = Mathf.Min(tmax, Mathf.Max(t1, t2));
 				miss = tmin > tmax;
 			}
-			if (miss || tmin <= 0 || tmin > best) continue;
-			best = tmin;
-			hitInfo = new RaycastHit { collider = c, distance = tmin, point = ray.GetPoint(tmin) };
+			if (miss || tmin <= 0 || tmin > distance) continue;
+			hits.Add(new RaycastHit { collider = c, distance = tmin, point = ray.GetPoint(tmin) });
 		}
-		return hitInfo.collider != null;
+		return hits.ToArray();
 	}
 }
 

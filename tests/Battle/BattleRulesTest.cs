@@ -39,4 +39,15 @@ public class BattleRulesTest : Game {
 		Assert.Equal(BelongTo.AXIS, Manager.getBelongToForBattle(0));
 		Assert.DoesNotContain("OpenFeint: score", printed.ToString());
 	}
+
+	[Fact]
+	public void AFastWeaponExplodesAtTheFaceOfAThinWallThatItWouldCrossInOneStep() {
+		BattleLevel.Load(prefab, BelongTo.ALIES);
+		Fight();
+		GameObject shell = Throw();
+		shell.transform.position = new Vector3(9, 1, 0);
+		shell.rigidbody.velocity = new Vector3(14, 0, 0);
+		Host.Wait(0.5f);
+		Assert.Equal(11.5f, GameObject.Find("GrenadeExplosion(Clone)").transform.position.x, 2);
+	}
 }
