@@ -3,7 +3,8 @@ using UnityEngine;
 /*
  * Keeps a fast body from passing through thin colliders between two physics steps: when the body
  * moved further than its own smallest extent, a ray is cast over that movement, and the nearest collider
- * it crossed, neither a trigger nor the body's own, is handled in handleCollisionFound (by default, the body is put back at the hit point).
+ * it crossed, neither a trigger nor the body's own, is handled in handleCollisionFound (by default, the
+ * body is put back at the hit point).
  */
 public class DontGoThroughThings : MonoBehaviour {
 	protected Rigidbody myRigidbody;
