@@ -366,12 +366,12 @@ public class GameManagerScript : MonoBehaviour {
 	private void Awake()
 	{
 			
+		currentMoney=initialMoney;
 		loadData();
 		
 		currentCountryId=-1;
 		
 		currentPlaymode = PlayMode.SINGLE_PLAYER;
-		currentMoney=initialMoney;
 		
 		setCurrentWeaponForCurrentFraction(0);
 		
@@ -387,7 +387,7 @@ public class GameManagerScript : MonoBehaviour {
 	
 	public int getCountriesNumber()
 	{
-		return neededBattlesForCountry.Length;
+		return neededBattlesForCountry.GetLength(1);
 		
 	}
 	
@@ -983,7 +983,7 @@ public class GameManagerScript : MonoBehaviour {
 	
 	public int getCompletness(BelongTo fraction)
 	{
-		return (int)(100f*((float)dataLoader.getPassedLevelsNumberForFraction(fraction)/(getLevelNumberForFraction(fraction)-1)));
+		return (int)(100f*((float)dataLoader.getPassedLevelsNumberForFraction(fraction)/getLevelNumberForFraction(fraction)));
 	}
 	public void setCurrentCountryId(int id)
 	{
@@ -1028,7 +1028,7 @@ public class GameManagerScript : MonoBehaviour {
 		totalPoints=0;
 		currentMoney=initialMoney;
 		loadLocations(fraction);
-		copyWeaponsFromPrefabs(currentFraction);
+		copyWeaponsFromPrefabs(fraction);
 	}
 	
 	public int getMapLevelIdForCurrentFraction()

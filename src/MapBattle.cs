@@ -84,7 +84,8 @@ public class MapBattle : MonoBehaviour {
 	protected void showFlagInternal(){
 		currentState=State.GOING_DOWN;
 		startTime=0;
-		//duplicate and make a flag;
+		//duplicate and make a flag, destroying one still shown;
+		Destroy (flag);
 		flag=(GameObject)Instantiate (flagPrefab,initialPosition.position,flagPrefab.transform.rotation);
 		flag.transform.parent=transform;
 		flag.name="flag";
@@ -102,6 +103,7 @@ public class MapBattle : MonoBehaviour {
 	}
 	
 	public void hideFlag(){
+		StopAllCoroutines();
 		currentState=State.GOING_UP;
 		startTime=0;
 	}

@@ -88,7 +88,7 @@ public class MapCountry : MonoBehaviour {
 		}
 		
 		//counting:
-		float fraq=(float)activeBattlesCount/(float)battlesObject.Length;
+		float fraq=battlesObject.Length==0?0:(float)activeBattlesCount/(float)battlesObject.Length;
 		
 		Color fractionColor=gameManager.getCurrentFractionColor ();
 		Color oppositeColor=gameManager.getOpossiteColor();

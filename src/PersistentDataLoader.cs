@@ -151,6 +151,7 @@ public class PersistentDataLoader
         storePassedLevels(levelLists[(int)fraction], fraction);
         storeMoney(-1, fraction);
         storePoints(-1, fraction);
+        hasStoredData[(int)fraction] = false;
 
         // Clear the stored weapons
         PlayerPrefs.SetString(WEAPONS_KEY + fraction, string.Empty);

@@ -72,6 +72,7 @@ public class WaitForSeconds : YieldInstruction {
 public class MonoBehaviour : Behaviour {
 	internal bool awoken, started;
 	public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartCoroutine(this, routine); }
+	public void StopAllCoroutines() { Host.coroutines.RemoveAll(r => r.owner == this); }
 }
 
 public class GameObject : Object {

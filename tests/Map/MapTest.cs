@@ -163,6 +163,7 @@ public class MapTest : Game {
 
 	[Fact]
 	public void ACountryOpensOnceThePlayersSideHoldsTheBattlesItsSidesRowNeeds() {
+		Assert.Equal(10, Manager.getCountriesNumber());
 		for (int id = 1; id < 5; id++) Manager.setLevelCompleted(id, 1);
 		Assert.False(Manager.isCountryActive(1));
 		Manager.setLevelCompleted(5, 1);

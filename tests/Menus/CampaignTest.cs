@@ -15,7 +15,7 @@ public class CampaignTest : Game {
 		Progress("ALIES");
 		StartGame();
 		GuiDraw[] cont = OpenCampaign();
-		Assert.Contains("COMPLETED 50%", Host.DrawnTexts());
+		Assert.Contains("COMPLETED 33%", Host.DrawnTexts());
 		Assert.Contains("COMPLETED 0%", Host.DrawnTexts());
 		Assert.Equal(1f, cont[0].color.a);
 		Assert.Equal(0.3f, cont[1].color.a);
@@ -29,6 +29,7 @@ public class CampaignTest : Game {
 		Assert.Equal("", PlayerPrefs.GetString("LEVELS_DATA_KEYALIES"));
 		Assert.Equal("", PlayerPrefs.GetString("WEAPONS_KEYALIES"));
 		Assert.Equal(100f, Manager.getCurrenMoney());
+		Assert.False(Manager.canContinueGame(BelongTo.ALIES));
 		Assert.Equal(10, Manager.getCurrentWeapon().getOwnedNumber());
 	}
 

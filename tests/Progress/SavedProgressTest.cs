@@ -75,6 +75,7 @@ public class SavedRulesTest : Game {
 		PlayerPrefs.SetString("WEAPONS_KEYAXIS", "0:4|7");
 		PlayerPrefs.SetInt("RECORD_KEY3", 9);
 		StartGame();
+		Assert.Equal(300f, Manager.getCurrenMoney());
 		Manager.setCurrentFraction(BelongTo.ALIES);
 		Manager.clearStoredData(BelongTo.ALIES);
 		Manager.setCurrentFraction(BelongTo.AXIS);
