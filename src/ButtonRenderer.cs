@@ -32,7 +32,7 @@ public class ButtonRenderer : SlideMessage {
 
     protected override void renderInternalControl() {
         GUI.enabled = enabled;
-        if (enabled && GUI.Button(destRect, message)) {
+        if (GUI.Button(destRect, message) && enabled) {
             if (clickHandler != null) {
                 clickHandler();
             }

@@ -102,7 +102,7 @@ public class ClickableImage : GUIRendererObject, ClickableControl {
 
 
     public bool checkClicked(float cx, float cy) {
-        if (enabled && cx >= posxint && cx <= posxint + destW &&
+        if (enabled && !isHidden() && cx >= posxint && cx <= posxint + destW &&
             cy >= posyint && cy <= posyint + destH) {
             handler();
             return true;

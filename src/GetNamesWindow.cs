@@ -59,9 +59,9 @@ public class GetNamesWindow : GUIRendererObject {
 		calculateRects();
 		GUI.Box(dialogRect, "INSERT NAMES");
 		GUI.Label(firstPlayerName, "PLAYER 1:");
-		player1Name = GUI.TextField(firstPlayerTextbox, player1Name);
+		player1Name = GUI.TextField(firstPlayerTextbox, player1Name, maxLetters);
 		GUI.Label(secondPlayerName, "PLAYER 2:");
-		player2Name = GUI.TextField(secondPlayerTextbox, player2Name);
+		player2Name = GUI.TextField(secondPlayerTextbox, player2Name, maxLetters);
 		
 		if(GUI.Button(confirmButtonRect, "GO!") && onConfirmHandler != null){
 			onConfirmHandler();	

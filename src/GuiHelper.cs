@@ -14,6 +14,7 @@ public static class GuiHelper  {
         if (_coloredLineTexture == null || _coloredLineColor != color)
         {
             _coloredLineColor = color;
+            Object.Destroy(_coloredLineTexture);
             _coloredLineTexture = new Texture2D(1, 1);
             _coloredLineTexture.SetPixel(0, 0, _coloredLineColor);
             _coloredLineTexture.wrapMode = TextureWrapMode.Repeat;

@@ -337,14 +337,14 @@ public class LevelEndedRenderer : GUIComplexScreen {
 
 		float lxPosition = (secondColumnPosition.x + secondColumnWidth) * Screen.width - currentButtonScale * leaderboardsTxt.width;
 
-		leaderboardY *= Screen.height;
+		float leaderboardY = this.leaderboardY * Screen.height;
 
 		leaderboardsButton = new ClickableImage(leaderboardsTxt, currentButtonScale, lxPosition, leaderboardY, 
 		                                        new ActionClickHandler(onLeaderboards), true);
 		addRendererIfNeeded(leaderboardsButton);
 		addClickable(leaderboardsButton);
 
-		medalsMargin *= Screen.height;
+		float medalsMargin = this.medalsMargin * Screen.height;
 
 		float mxPosition = (2f * lxPosition + leaderboardsButton.getWidth()) / 2f 
 			- currentButtonScale * medalsTxt.width / 2f ;
@@ -360,7 +360,7 @@ public class LevelEndedRenderer : GUIComplexScreen {
 
 		medalsPosition = new Vector2(lxPosition / Screen.width, (myPosition + medalsButton.getHeight()) / Screen.height);
 
-		float mgHeight = (secondColumnPosition.y * Screen.height - medalsPosition.y) / Screen.height;
+		float mgHeight = (secondColumnPosition.y * Screen.height - medalsPosition.y * Screen.height) / Screen.height;
 
 		medalsGrid = new ClickableImagesGrid(3, 1, medalsPosition, leaderboardsButton.getWidth() / Screen.width, mgHeight,0f);
 

@@ -130,7 +130,7 @@ public class MainMenu : GUIComplexScreen {
         buttonsSideMargin = 1.0f - 2.0f * twoButtonsWidth;
 
         firstColumnPosition = new Vector2(2.0f * buttonsSideMargin / 5.0f, twoButtonsY);
-        leftButtonsMain = new ClickableImagesGrid(1, 2, firstColumnPosition, twoButtonsWidth, twoButtonsHeight, topPadding);
+        leftButtonsMain = new ClickableImagesGrid(1, 2, firstColumnPosition, twoButtonsWidth, this.twoButtonsHeight, topPadding);
         leftButtonsMain.addButton(singlePlayerButton, new ActionClickHandler(onSinglePlayer));
         leftButtonsMain.addButton(optionsButton, new ActionClickHandler(onOptions));
         addRendererIfNeeded(leftButtonsMain);
@@ -138,7 +138,7 @@ public class MainMenu : GUIComplexScreen {
         addClickable(leftButtonsMain);
 
         secondColumnPosition = new Vector2(3.0f * buttonsSideMargin / 5.0f + twoButtonsWidth, twoButtonsY);
-        rightButtonsMain = new ClickableImagesGrid(1, 2, secondColumnPosition, twoButtonsWidth, twoButtonsHeight, topPadding);
+        rightButtonsMain = new ClickableImagesGrid(1, 2, secondColumnPosition, twoButtonsWidth, this.twoButtonsHeight, topPadding);
         rightButtonsMain.addButton(multiPlayerButton, new ActionClickHandler(onMultiPlayer));
         rightButtonsMain.addButton(leaderboardButton, new ActionClickHandler(onLeaderboard));
         rightButtonsMain.setShowingSpeedFactor(defaultShowingSpeed);

@@ -38,7 +38,7 @@ public class RaldaraCameraParatroopersMultiplayer : RaldaraCameraParatroopers
 	protected override void initTopControls()
 	{
 		base.initTopControls();
-		getNamesWindow = new GetNamesWindow(0.7f, 0.9f, infoPlayersSkin);
+		getNamesWindow = new GetNamesWindow(0.7f, 0.9f, getNamesSkin);
 		getNamesWindow.show(ShowDirection.DOWN, false);
 		getNamesWindow.addRendererAction("GO", new ActionClickHandler(onGo), true);
 		addRendererIfNeeded(getNamesWindow);

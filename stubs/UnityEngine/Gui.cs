@@ -69,6 +69,10 @@ public static class GUI {
 		if (Host.typedText != null && Hit(d, Host.focusPoint)) { d.text = Host.typedText; return Host.typedText; }
 		return text;
 	}
+	public static string TextField(Rect position, string text, int maxLength) {
+		string typed = TextField(position, text);
+		return typed.Length > maxLength ? typed.Substring(0, maxLength) : typed;
+	}
 	public static void BeginGroup(Rect position) {
 		groups.Push(new KeyValuePair<Vector2, Rect>(groupOffset, Cut(new Rect(position.x + groupOffset.x, position.y + groupOffset.y, position.width, position.height))));
 		groupOffset += new Vector2(position.x, position.y);

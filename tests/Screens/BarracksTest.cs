@@ -28,6 +28,9 @@ public class BarracksTest : Game {
 		Host.Click("BARRACKS");
 		Host.Wait(2);
 		Assert.Contains("PAGE 1 OF 2", Host.DrawnTexts());
+		GuiDraw back = Host.Drawn("returnTxt");
+		Host.Click(back.rect.x + 10, back.rect.y - back.rect.height / 2); // where BUY lies, hidden until an item is picked
+		Assert.Contains("MONEY: $100", Host.DrawnTexts());
 		ClickItem(1);
 		Assert.Contains("MEDKIT\nMEDKIT description", Host.DrawnTexts());
 		Assert.Contains("RESTORES 3 HEART", Host.DrawnTexts());
