@@ -142,9 +142,13 @@ public class AirplaneEnemy : GenericEnemy
 			smokeEmitter.emit = true;
 		}
 		
-		// Expects the parent to carry AiplanesEskadra; that component is removed after playBroken.
+		// The first kill in a squadron plays its broken sound and removes its AiplanesEskadra;
+		// later kills find none.
 		AiplanesEskadra eskadra = transform.parent.GetComponent<AiplanesEskadra>();
-		eskadra.playBroken();
+		if (eskadra != null)
+		{
+			eskadra.playBroken();
+		}
 		collider.isTrigger = true;
 		Destroy(eskadra);
 	}

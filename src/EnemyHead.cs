@@ -2,7 +2,7 @@
  * Turns an enemy's head about its local y axis toward a tracked weapon while the enemy is alive.
  * The target angle grows with distance up to minDistance and is capped at maxTurn; its sign
  * depends on which side the weapon is on. The head eases toward that angle each frame, and back to
- * 0 when there is no weapon or the enemy is dead.
+ * 0 when there is no weapon within the watch distance or the enemy is dead.
  */
 using UnityEngine;
 
@@ -29,7 +29,6 @@ public class EnemyHead : MonoBehaviour
 		if (weapon != null && !enemy.wasKilled()) 
 		{
 			float distance = Vector3.Distance(transform.position, weapon.transform.position);
-			turn = distance;
 			if (distance < watchDistance) 
 			{
 				// Example: a distance of 2 gives 2/4 = 0.5, so 25 degrees; with the weapon at

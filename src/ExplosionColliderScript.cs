@@ -58,7 +58,7 @@ public class ExplosionColliderScript : MonoBehaviour {
             }
 
 
-            if (collider.attachedRigidbody != null) {
+            if (collider.attachedRigidbody != null && !addedObjs.Contains(collider.attachedRigidbody)) {
                 collider.attachedRigidbody.AddForce(forceDirection);
                 addedObjs.Add (collider.attachedRigidbody);
             }

@@ -62,7 +62,7 @@ public class GameEngine : MonoBehaviour
 
 	#endregion
 	
-	void Start() {
+	protected void Start() {
 		gameManager = (GameObject.Find("GameManager").GetComponent("GameManagerScript")) as GameManagerScript;
 		startLevelObjects = GameObject.FindGameObjectWithTag("SceneDynamicObjects");
 		startPosForDynamicObjects = startLevelObjects.transform.position;

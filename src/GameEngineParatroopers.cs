@@ -21,6 +21,7 @@ public class GameEngineParatroopers : GameEngine
 	}
 	
 	void Start() {
+		base.Start();
 		gameManager = (GameObject.Find("GameManager").GetComponent("GameManagerScript")) as GameManagerScript;
         oppositeFraction = gameManager.getOpoositeFraction();
 		gameManager.cacheIntersitialIfNeeded();

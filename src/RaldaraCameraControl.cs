@@ -1104,7 +1104,7 @@ public class RaldaraCameraControl : GUIComplexScreen
 
     private void updateDistance()
     {
-        levelDistanceModifier = Mathf.Lerp(levelDistanceModifier, destDistanceModifier, pinchSpeed);
+        levelDistanceModifier = Mathf.Lerp(levelDistanceModifier, destDistanceModifier, Time.deltaTime * pinchSpeed);
     }
 
     protected virtual void handleFollowWeapon()

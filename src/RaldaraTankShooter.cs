@@ -8,12 +8,12 @@ public class RaldaraTankShooter : Shooter {
 	private float barrelSpeed = 3.0f;
 	
 	void Start () {
-		this.destRot = barrel.transform.localRotation;
+		this.destRot = barrel.transform.rotation;
         initCameraControl();
 	}
 
 	void Update () {
-		barrel.transform.rotation = Quaternion.Lerp (barrel.transform.rotation, destRot, barrelSpeed);
+		barrel.transform.rotation = Quaternion.Lerp (barrel.transform.rotation, destRot, Time.deltaTime * barrelSpeed);
 	}
 
 	protected override void startShoot() {

@@ -41,6 +41,19 @@ public class BattleRulesTest : Game {
 	}
 
 	[Fact]
+	public void AHeadTurnsBackFromAWeaponBeyondItsWatchDistance() {
+		BattleLevel.Load(prefab, BelongTo.ALIES);
+		Transform head = GameObject.Find("Enemy1").transform.Find("Head");
+		head.gameObject.AddComponent<EnemyHead>();
+		Fight();
+		GameObject grenade = Throw();
+		grenade.rigidbody.isKinematic = true;
+		grenade.transform.position = new Vector3(-40, 50, 0);
+		Host.Wait(1);
+		Assert.Equal(0f, head.localRotation.eulerAngles.y);
+	}
+
+	[Fact]
 	public void AFastWeaponExplodesAtTheFaceOfAThinWallThatItWouldCrossInOneStep() {
 		BattleLevel.Load(prefab, BelongTo.ALIES);
 		Fight();

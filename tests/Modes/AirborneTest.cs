@@ -38,6 +38,25 @@ public class AirborneTest : ModeGame {
 	}
 
 	[Fact]
+	public void RestartPutsTheLevelObjectsBackWhereTheyStood() {
+		Level<RaldaraCameraParatroopers, GameEngineParatroopers>((c, e) => {
+			Transform objects = GameObject.FindGameObjectWithTag("SceneDynamicObjects").transform;
+			objects.position = new Vector3(2, 0, 0);
+			objects.rotation = Quaternion.Euler(0, 90, 0);
+			e.levelDynamicObjects = Host.Prefab("DynamicObjects");
+			e.levelDynamicObjects.tag = "SceneDynamicObjects";
+		});
+		Host.Wait(6);
+		Host.Click("optionsTxt");
+		Host.Wait(1);
+		Host.Click("RESTART LEVEL");
+		Host.Step();
+		Transform again = GameObject.FindGameObjectWithTag("SceneDynamicObjects").transform;
+		Assert.Equal(new Vector3(2, 0, 0), again.position);
+		Assert.Equal(Quaternion.Euler(0, 90, 0), again.rotation);
+	}
+
+	[Fact]
 	public void OnlyWeaponsKillAKilledLandingIsNoMissAndATiedBestIsNeitherSavedNorPosted() {
 		PlayerPrefs.SetInt("RECORD_KEY3", 1);
 		Level<RaldaraCameraParatroopers, GameEngineParatroopers>((c, e) => { });

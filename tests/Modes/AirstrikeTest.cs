@@ -69,6 +69,19 @@ public class AirstrikeTest : ModeGame {
 	}
 
 	[Fact]
+	public void BothPlanesOfASquadronShotOneAfterTheOtherFallAndExplode() {
+		AirstrikeLevel(BelongTo.ALIES);
+		Host.Wait(5.1f);
+		AirplaneEnemy[] planes = Planes();
+		Assert.Same(planes[0].transform.parent, planes[1].transform.parent);
+		Host.Collide(planes[0].colliderToHit, Swipe());
+		Host.Collide(planes[1].colliderToHit, Swipe());
+		Assert.True(planes[1].collider.isTrigger);
+		Host.Trigger(ground, planes[1].collider);
+		Assert.NotNull(planes[1].transform.Find("Explosion(Clone)"));
+	}
+
+	[Fact]
 	public void OwnPlanesThatPassKeepTheirBombsAndCountNoMiss() {
 		AirstrikeLevel(BelongTo.AXIS);
 		Host.Wait(10.5f);
