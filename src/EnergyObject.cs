@@ -4,14 +4,14 @@ public class EnergyObject : MonoBehaviour {
     protected float currentEnergy;
     protected int currentEnergyLevel;
     public float initialEnergy = 100f;
-    protected float[] energiesDemageLevels = new float[] { 0.75f, 0.3f, 0f };
+    protected float[] energiesDamageLevels = new float[] { 0.75f, 0.3f, 0f };
 
     protected SimpleHandler[] energyLevelHandlers;
 
     protected virtual void initEnergy() {
         currentEnergy = initialEnergy;
-        for (int i = 0; i < energiesDemageLevels.Length; i++) {
-            energiesDemageLevels[i] *= currentEnergy;
+        for (int i = 0; i < energiesDamageLevels.Length; i++) {
+            energiesDamageLevels[i] *= currentEnergy;
         }
         initEnergyChangeHandlers();
     }
@@ -39,7 +39,7 @@ public class EnergyObject : MonoBehaviour {
         }
         currentEnergy -= val;
 
-        while (currentEnergyLevel < energiesDemageLevels.Length && currentEnergy <= energiesDemageLevels[currentEnergyLevel]) {
+        while (currentEnergyLevel < energiesDamageLevels.Length && currentEnergy <= energiesDamageLevels[currentEnergyLevel]) {
             if (currentEnergyLevel < energyLevelHandlers.Length && energyLevelHandlers[currentEnergyLevel] != null) {
                 energyLevelHandlers[currentEnergyLevel]();
             }

@@ -21,27 +21,27 @@ public class ExplosionColliderScript : MonoBehaviour {
             return;
         }
         if (collider.attachedRigidbody != null && !addedObjs.Contains(collider.attachedRigidbody )) {
-            Vector3 closesPoint = collider.ClosestPointOnBounds(transform.position);
-            float dist = Vector3.Distance(closesPoint, transform.position);
+            Vector3 closestPoint = collider.ClosestPointOnBounds(transform.position);
+            float dist = Vector3.Distance(closestPoint, transform.position);
             float hitForceFactored = (1.0f - Mathf.Clamp01(dist / (transform.localScale.x / 2))) * explosionStrength;
-            Vector3 forceDirection = (closesPoint - transform.position).normalized * hitForceFactored;
+            Vector3 forceDirection = (closestPoint - transform.position).normalized * hitForceFactored;
             if (forceDirection == Vector3.zero) {
                 forceDirection = Vector3.Scale (Vector3.up, new Vector3(hitForceFactored,hitForceFactored,hitForceFactored));
             }
             GameObject rigidGO = collider.attachedRigidbody.gameObject;
-            GenericEnemy ege = null;
+            GenericEnemy enemy = null;
             Transform colTransform = null;
             if (rigidGO.name == "s1_body") {
-                ege = rigidGO.transform.parent.GetComponent<GenericEnemy>();
+                enemy = rigidGO.transform.parent.GetComponent<GenericEnemy>();
                 colTransform = rigidGO.transform;
             } else {
-                ege = collider.attachedRigidbody.gameObject.GetComponent<GenericEnemy>();
+                enemy = collider.attachedRigidbody.gameObject.GetComponent<GenericEnemy>();
             }
-            if (ege != null && !ege.wasKilled()) {
+            if (enemy != null && !enemy.wasKilled()) {
                 if (colTransform == null) {
                     colTransform = collider.attachedRigidbody.gameObject.transform.Find("s1_body");
                 }
-                ege.killEnemy();
+                enemy.killEnemy();
 
                 if (colTransform != null) { // add force to one of the enemy's rigidbodies
                     colTransform.rigidbody.AddForce(forceDirection);

@@ -62,10 +62,10 @@ public class GenericEnemy : MonoBehaviour
 		enemyKilledInternal();
 		isKilled = true;
 		GameObject mainCamera = GameObject.Find("Main Camera");
-		int[] arr = new int[2];
-		arr[0] = (int)this.fraction;
-		arr[1] = this.pointsValue;
-		mainCamera.SendMessage("onEnemyKilled", arr);
+		int[] fractionAndPoints = new int[2];
+		fractionAndPoints[0] = (int)this.fraction;
+		fractionAndPoints[1] = this.pointsValue;
+		mainCamera.SendMessage("onEnemyKilled", fractionAndPoints);
 		playDieSound();
 	}
 }

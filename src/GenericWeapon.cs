@@ -10,7 +10,7 @@ public class GenericWeapon : MonoBehaviour {
 
     private bool destroyed = false;
     private GameObject explosion;
-    private Transform collidTr;
+    private Transform colliderTransform;
     public float destoryTimeout = 4;
     public float timeExplosion = 0.5f;
     public float meshDestroyTimeout = 0.1f;
@@ -64,17 +64,16 @@ public class GenericWeapon : MonoBehaviour {
                 Destroy(gameObject, 2 * timeExplosion);
             }
             GameObject camera = GameObject.Find("Main Camera");
-            RaldaraCameraControl ecc = camera.GetComponent<RaldaraCameraControl>();
-            ecc.showPlayer();
+            camera.GetComponent<RaldaraCameraControl>().showPlayer();
 
         }
     }
 
     private void enableCollider(float strength) {
 
-        collidTr = transform.Find("Collider");
-        if (collidTr != null) {
-            GameObject collider = collidTr.gameObject;
+        colliderTransform = transform.Find("Collider");
+        if (colliderTransform != null) {
+            GameObject collider = colliderTransform.gameObject;
             ExplosionColliderScript ecc = collider.GetComponent<ExplosionColliderScript>();
             ecc.explosionStrength = strength;
             ecc.moveObjects = true;
@@ -95,8 +94,8 @@ public class GenericWeapon : MonoBehaviour {
             rigidbody.isKinematic = true;
             Destroy(renderModel, meshDestroyTimeout);
         }
-        else if (collidTr!=null) {
-            Destroy(collidTr.gameObject, timeExplosion);
+        else if (colliderTransform!=null) {
+            Destroy(colliderTransform.gameObject, timeExplosion);
         }
 
         if (explosionSound != null) {
@@ -107,10 +106,10 @@ public class GenericWeapon : MonoBehaviour {
             }
         }
 
-        StartCoroutine(endEmittion());
+        StartCoroutine(endEmission());
     }
 
-    private IEnumerator endEmittion() {
+    private IEnumerator endEmission() {
         yield return new WaitForSeconds(timeExplosion);
         if (explosion != null) {
             explosion.particleEmitter.emit = false;

@@ -22,8 +22,7 @@ public class ParachuteScript : MonoBehaviour {
 		{
             rigidbody.drag = 1;
             rigidbody.mass = 50;
-            GameObject parento = transform.parent.gameObject;
-            Destroy(parento, destTimeout);
+            Destroy(transform.parent.gameObject, destTimeout);
             if (soldier != null) 
 			{
                 RaldaraParatrooper ep = soldier.GetComponent<RaldaraParatrooper>();

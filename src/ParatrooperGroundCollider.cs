@@ -20,10 +20,10 @@ public class ParatrooperGroundCollider : MonoBehaviour
 		if(collision.gameObject.tag == "BodyPart")		{
 			if(collision.gameObject.transform.parent != null) {
 				GameObject paratrooper = collision.gameObject.transform.parent.gameObject;
-				RaldaraParatrooper eigp = paratrooper.GetComponent("RaldaraParatrooper") as RaldaraParatrooper;
-				if(!eigp.wasKilled())
+				RaldaraParatrooper paratrooperEnemy = paratrooper.GetComponent("RaldaraParatrooper") as RaldaraParatrooper;
+				if(!paratrooperEnemy.wasKilled())
 				{
-					gameEngine.addFailed(eigp.getFraction());
+					gameEngine.addFailed(paratrooperEnemy.getFraction());
 				}
 				
 				GameObject.Destroy(paratrooper.transform.parent.gameObject);

@@ -12,8 +12,8 @@ public class RaldaraAirplaneShooter : Shooter {
     }
 
     protected override void startShoot() {
-		GameObject newGranade = instantiateWeapon();
-		newGranade.transform.rotation = Quaternion.identity;
-        newGranade.transform.parent = null;
+		GameObject newGrenade = instantiateWeapon();
+		newGrenade.transform.rotation = Quaternion.identity;
+        newGrenade.transform.parent = null;
 	}
 }

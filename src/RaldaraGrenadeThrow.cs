@@ -9,8 +9,8 @@ public class RaldaraGrenadeThrow : Shooter {
     }
 
     public void throwGrenadeAnimationEvent() {
-        GameObject newGranade = instantiateWeapon();
-        newGranade.rigidbody.AddTorque(-Vector3.forward * weaponThrowForce);
+        GameObject newGrenade = instantiateWeapon();
+        newGrenade.rigidbody.AddTorque(-Vector3.forward * weaponThrowForce);
     }
 
     protected override void startShoot() {

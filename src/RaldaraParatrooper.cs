@@ -59,7 +59,6 @@ public class RaldaraParatrooper : RaldaraEnemy
 		fj = rightHand.GetComponent<FixedJoint>();
 		Destroy(fj);
 		
-		GameObject anim = transform.parent.gameObject;
-		Destroy(anim, destTimeout);
+		Destroy(transform.parent.gameObject, destTimeout);
 	}
 }

@@ -17,9 +17,9 @@ public class RaldaraTankShooter : Shooter {
 	}
 
 	protected override void startShoot() {
-        GameObject newGranade = instantiateWeapon();
+        GameObject newGrenade = instantiateWeapon();
         Quaternion rot = Quaternion.FromToRotation(new Vector3(1, 0, 0), throwDirection.normalized);
-        newGranade.transform.rotation = Quaternion.Euler(0f, 0f, rot.eulerAngles.z);
+        newGrenade.transform.rotation = Quaternion.Euler(0f, 0f, rot.eulerAngles.z);
 		
         updateBarrelAngle(throwDirection);
 	}

@@ -43,27 +43,27 @@ public abstract class Shooter : MonoBehaviour {
     }
 
     protected GameObject instantiateWeapon() {
-        GameObject newGranade = Instantiate(grenadePrefab, grenadeSpawnPoint.transform.position, transform.rotation) as GameObject;
-        newGranade.rigidbody.AddForce(throwDirection);
+        GameObject newGrenade = Instantiate(grenadePrefab, grenadeSpawnPoint.transform.position, transform.rotation) as GameObject;
+        newGrenade.rigidbody.AddForce(throwDirection);
 
-        GenericWeapon script = newGranade.GetComponent<GenericWeapon>();
+        GenericWeapon script = newGrenade.GetComponent<GenericWeapon>();
         script.startShoot();
 
         playShootSound();
-        cameraControl.followObject(newGranade);
+        cameraControl.followObject(newGrenade);
         
-        enemiesSetWeapon(newGranade);
+        enemiesSetWeapon(newGrenade);
 
-        return newGranade;
+        return newGrenade;
     }
 
-    private void enemiesSetWeapon(GameObject newGranade) {
+    private void enemiesSetWeapon(GameObject newGrenade) {
         GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
         for (int i = 0; i < enemies.Length; i++) {
             EnemyHead[] enemyHeads = enemies[i].GetComponentsInChildren<EnemyHead>();
 
             for (int j = 0; j < enemyHeads.Length; j++) {
-                enemyHeads[j].trackWeapon(newGranade);
+                enemyHeads[j].trackWeapon(newGrenade);
             }
         }
     }
