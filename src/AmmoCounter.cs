@@ -52,8 +52,8 @@ public class AmmoCounter : ClickableImage {
         ammoInfo.hide(dir, fade);
     }
 
-    public void updateAmmoImage(Texture text) {
-        setImage(text);
+    public void updateAmmoImage(Texture texture) {
+        setImage(texture);
     }
 
 

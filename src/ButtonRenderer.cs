@@ -7,8 +7,8 @@ public class ButtonRenderer : SlideMessage {
 
     
 
-    public ButtonRenderer(Vector2 pp, float ww, float hh, string c, ActionClickHandler ch, MultiResSkin skin) :
-        base(pp, ww, hh, c, skin, false) {
+    public ButtonRenderer(Vector2 position, float ww, float hh, string caption, ActionClickHandler ch, MultiResSkin skin) :
+        base(position, ww, hh, caption, skin, false) {
         clickHandler = ch;
         enabled = true;
     }

@@ -17,7 +17,7 @@ public class ClickableImage : GUIRendererObject, ClickableControl {
 
     protected Rect destRect;
 
-    protected Color ai;
+    protected Color savedColor;
     protected Color disabledColor = new Color( 1f, 1f, 1f, 0.3f );
     protected Color enabledColor = new Color( 1f, 1f, 1f, 1f );
 	
@@ -58,7 +58,7 @@ public class ClickableImage : GUIRendererObject, ClickableControl {
     public override void renderInternal() {
 
         if( !enabled ){
-            ai = GUI.color;
+            savedColor = GUI.color;
             GUI.color = disabledColor;
         }
 
@@ -72,7 +72,7 @@ public class ClickableImage : GUIRendererObject, ClickableControl {
         GUI.DrawTexture(destRect, gtexture,ScaleMode.ScaleToFit);
 
         if( !enabled ){
-            GUI.color = ai;
+            GUI.color = savedColor;
         }
 
     }
@@ -90,8 +90,8 @@ public class ClickableImage : GUIRendererObject, ClickableControl {
         this.enabled = enabled;
     }
 
-    public void setImage(Texture text) {
-        this.gtexture = text;
+    public void setImage(Texture texture) {
+        this.gtexture = texture;
     }
 
 

@@ -19,7 +19,7 @@ public class ClickableImagesGrid : GUIRendererObject, ClickableControl {
 
     protected float lastScale;
 
-    public ClickableImagesGrid(int cols, int rs, Vector2 pos, float width, float height, float paddingg) {
+    public ClickableImagesGrid(int cols, int rs, Vector2 pos, float width, float height, float paddingFactor) {
         columns = cols;
         rows = rs;
         buttons = new ArrayList();
@@ -27,7 +27,7 @@ public class ClickableImagesGrid : GUIRendererObject, ClickableControl {
         width *= Screen.width;
         height *= Screen.height;
 
-        this.padding = Screen.height*paddingg;
+        this.padding = Screen.height*paddingFactor;
         buttonWidth = (width - (columns - 1) * padding) / columns;
         position = new Vector2(Screen.width * pos.x, Screen.height * pos.y);
         currentY = position.y;

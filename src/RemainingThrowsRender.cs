@@ -18,16 +18,16 @@ public class RemainingThrowsRender : ClickableImage {
 	public void updateFactor(int newVal){
 		if(currentThrows != newVal){
 			currentThrows = newVal;
-			factor = (float)currentThrows / (float)maxThrows;
+			factor = (float)currentThrows / maxThrows;
 			remainingThrowsRectangle = new Rect(currentX+posxint, currentY + posyint, factor * destW, destH);
 		}// end if
 		
-	}// end updateCurrentThrows
+	}// end updateFactor
 	
 	public override void renderInternal(){
 		
 		if(!enabled) {
-			ai = GUI.color;	
+			savedColor = GUI.color;	
 			GUI.color = disabledColor;
 		}// end if
 		
@@ -43,7 +43,7 @@ public class RemainingThrowsRender : ClickableImage {
 
 	
 				if(!enabled) {
-					GUI.color = ai;
+					GUI.color = savedColor;
 				}// end if
 	
 	}// end renderInternal

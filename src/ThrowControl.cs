@@ -14,7 +14,7 @@ public abstract class ThrowControl : MonoBehaviour {
 	}
 	public void setCurrentPlayMode(PlayMode pm){
 		currentPlayMode = pm;
-	}// end currentPlayMode
+	}// end setCurrentPlayMode
 	
 	public void setPlayerIndex(int ind){
 		playerIndex = ind;

@@ -44,7 +44,7 @@ public class ThrowControlSwipeAnchored : ThrowingControlSwipe {
 	
 	protected virtual void updateDrawEnd(){
 		//Retrieve the drawstart position on screen on the weapon shooter object position.
-		drawStart = (Vector2)Camera.main.WorldToScreenPoint(arrowStartObject.position);
+		drawStart = Camera.main.WorldToScreenPoint(arrowStartObject.position);
 		drawStart = new Vector2(drawStart.x, Screen.height - drawStart.y);
 		
 			//Effectively calculate where to draw the endpoint from the current slideentpoints and trajectory vectors
@@ -93,17 +93,17 @@ public class ThrowControlSwipeAnchored : ThrowingControlSwipe {
 	
 	
 	
-	protected virtual InputState handleSinglePlayerMode(Vector2 mousPos,bool begin,  bool drag, bool end, Rect area, int fingerId){
+	protected virtual InputState handleSinglePlayerMode(Vector2 mousePos,bool begin,  bool drag, bool end, Rect area, int fingerId){
 			if(begin && !drawArrow) {
 				
-				if (posInRect(mousPos, area)){
+				if (posInRect(mousePos, area)){
 					//Ensure that there's the shooter
 					if(arrowStartObject == null){
 						updatePlayer(null, playerIndex); //Weapon shooter, update null player, update master shooter reference		
 					}// end if
 					
 					
-					slideStart.x = mousPos.x; slideStart.y = (Screen.height - mousPos.y); 
+					slideStart.x = mousePos.x; slideStart.y = (Screen.height - mousePos.y); 
 					slideEnd = slideStart;
 					updateDrawEnd();
 					currentFingerId = fingerId;
@@ -112,9 +112,9 @@ public class ThrowControlSwipeAnchored : ThrowingControlSwipe {
 				}// end if
 			}// end if
 			else if(end && drawArrow && fingerId == currentFingerId){
-				if(posInRect(mousPos, area)){
-					tempEnd.x = mousPos.x; tempEnd.y = Screen.height - mousPos.y;
-					tempEnd = clampAngle(out angle, minan, maxan, slideStart, tempEnd)+slideStart;
+				if(posInRect(mousePos, area)){
+					tempEnd.x = mousePos.x; tempEnd.y = Screen.height - mousePos.y;
+					tempEnd = clampAngle(out angle, minAngle, maxAngle, slideStart, tempEnd)+slideStart;
 				}//end if
 				
 				drawArrow = false;
@@ -122,13 +122,13 @@ public class ThrowControlSwipeAnchored : ThrowingControlSwipe {
 
 				
 				/* Commiting the throw */
-				throwGranade(drawStart, drawEnd);
+				throwGrenade(drawStart, drawEnd);
 				return InputState.THROW;
 			}// end else if
 			else if(drawArrow && drag && fingerId == currentFingerId){
-				if(posInRect(mousPos, area)){
-					tempEnd.x = mousPos.x; tempEnd.y = Screen.height - mousPos.y;
-					tempEnd = clampAngle(out angle, minan, maxan, slideStart, tempEnd)+slideStart;
+				if(posInRect(mousePos, area)){
+					tempEnd.x = mousePos.x; tempEnd.y = Screen.height - mousePos.y;
+					tempEnd = clampAngle(out angle, minAngle, maxAngle, slideStart, tempEnd)+slideStart;
 					updateDrawEnd();
 				}// end if
 				return InputState.DRAG;

@@ -17,7 +17,7 @@ public class ThrowControlTouchAnchored : ThrowControlSwipeAnchored
 	protected Rect prevEndPos;
 	protected float prevAngle;
 	protected float startTime = 0f;
-	protected float prefSpeed = 3f;												//Previuos track drawing interpolation speed
+	protected float prevSpeed = 3f;												//Previuos track drawing interpolation speed
 
 
 	#region control methods
@@ -50,8 +50,8 @@ public class ThrowControlTouchAnchored : ThrowControlSwipeAnchored
 		drawEnd += drawStart;
 	}
 
-	protected override InputState handleSinglePlayerMode(Vector2 mousPos, bool begin, bool drag, bool end, Rect area, int fingerId) {
-		if(begin && !drawArrow  && posInRect(mousPos, area)) {
+	protected override InputState handleSinglePlayerMode(Vector2 mousePos, bool begin, bool drag, bool end, Rect area, int fingerId) {
+		if(begin && !drawArrow  && posInRect(mousePos, area)) {
 			if(arrowStartObject == null) {
 				updatePlayer(null, playerIndex);
 			}
@@ -60,8 +60,8 @@ public class ThrowControlTouchAnchored : ThrowControlSwipeAnchored
 			drawStart = Camera.main.WorldToScreenPoint(arrowStartObject.position);
 			drawStart = new Vector2(drawStart.x, Screen.height - drawStart.y);
 			slideEnd = drawStart;
-			tempEnd = new Vector2(mousPos.x, Screen.height - mousPos.y);
-			tempEnd = clampAngle(out angle, minan, maxan, slideStart, tempEnd)+ slideStart;
+			tempEnd = new Vector2(mousePos.x, Screen.height - mousePos.y);
+			tempEnd = clampAngle(out angle, minAngle, maxAngle, slideStart, tempEnd)+ slideStart;
             calculateAngle(out angle, out endPos, slideStart, slideStart, tempEnd, true);
 
 			updateDrawEnd();
@@ -72,12 +72,12 @@ public class ThrowControlTouchAnchored : ThrowControlSwipeAnchored
 			drawArrow = true;
 			return InputState.BEGIN;
 		} else if(end && drawArrow && (fingerId == currentFingerId)) {
-			tempEnd = new Vector2(mousPos.x, Screen.height - mousPos.y);
-			tempEnd = clampAngle(out angle, minan, maxan, slideStart, tempEnd)+ slideStart;
+			tempEnd = new Vector2(mousePos.x, Screen.height - mousePos.y);
+			tempEnd = clampAngle(out angle, minAngle, maxAngle, slideStart, tempEnd)+ slideStart;
 
 			drawArrow = false;
             updateDrawEnd();
-			throwGranade(drawStart, drawEnd);
+			throwGrenade(drawStart, drawEnd);
 			if(hasPrevThrowTrack) {
 				savePositions(drawStart, drawEnd);
 			}
@@ -85,8 +85,8 @@ public class ThrowControlTouchAnchored : ThrowControlSwipeAnchored
 			return InputState.THROW;	
 		} else if(drawArrow && drag && (fingerId == currentFingerId)) {
 			
-			tempEnd = new Vector2(mousPos.x, Screen.height - mousPos.y);
-			tempEnd = clampAngle(out angle, minan, maxan, slideStart, tempEnd)+ slideStart;
+			tempEnd = new Vector2(mousePos.x, Screen.height - mousePos.y);
+			tempEnd = clampAngle(out angle, minAngle, maxAngle, slideStart, tempEnd)+ slideStart;
 			
 			updateDrawEnd();
 			
@@ -106,7 +106,7 @@ public class ThrowControlTouchAnchored : ThrowControlSwipeAnchored
 		prevTrackStart = Camera.main.WorldToScreenPoint(prevTrackStart3);
 		prevTrackEnd = Camera.main.WorldToScreenPoint(prevTrackEnd3);
 		if(startTime < 1) {
-			startTime += Time.deltaTime * prefSpeed;
+			startTime += Time.deltaTime * prevSpeed;
 		} else {
 			startTime = 1;
 		}

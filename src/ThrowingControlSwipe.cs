@@ -30,8 +30,8 @@ public partial class ThrowingControlSwipe : ThrowControl
 
 	//Tracking additional info
 	protected Vector2 tempEnd;
-	protected float minan;
-	protected float maxan;
+	protected float minAngle;
+	protected float maxAngle;
 	protected float approachSpeed = 5;
 
 	#endregion
@@ -83,16 +83,16 @@ public partial class ThrowingControlSwipe : ThrowControl
 		else if(Input.GetMouseButtonUp(0)&& drawArrow)
 		{
 			tempEnd = new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y);
-			tempEnd = clampAngle(out angle, minan, maxan, slideStart, tempEnd)+slideStart;
+			tempEnd = clampAngle(out angle, minAngle, maxAngle, slideStart, tempEnd)+slideStart;
 			
 			drawArrow = false;
-			throwGranade(slideStart, slideEnd);
+			throwGrenade(slideStart, slideEnd);
 			return InputState.THROW;
 		}
 		else if(drawArrow && Input.GetMouseButton(0))
 		{
 			tempEnd = new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y);
-			tempEnd = clampAngle(out angle, minan, maxan, slideStart, tempEnd)+slideStart;
+			tempEnd = clampAngle(out angle, minAngle, maxAngle, slideStart, tempEnd)+slideStart;
 			
 			return InputState.DRAG;
 		}
@@ -101,22 +101,22 @@ public partial class ThrowingControlSwipe : ThrowControl
 
 	public override void updatePlayer(GameObject player, int pInd)  {
 		base.updatePlayer(player, pInd);
-		minan = playerIndex ==0? shooter.minAngle: 180-shooter.maxAngle;
-		maxan = playerIndex ==0? shooter.maxAngle: 180-shooter.minAngle;
+		minAngle = playerIndex ==0? shooter.minAngle: 180-shooter.maxAngle;
+		maxAngle = playerIndex ==0? shooter.maxAngle: 180-shooter.minAngle;
 	}
 	
 	protected Vector2 clampAngle(out float newAng, float angMin, float angMax, Vector2 pointStart, Vector2 pointEnd) {
 		newAng = Mathf.Atan2(pointStart.y - pointEnd.y, (pointEnd.x - pointStart.x));
 		newAng = newAng * 57.29578f;
 		Vector2 newPoint = pointEnd - pointStart;
-		float cl = Mathf.Clamp(newAng, angMin, angMax);
-		if(newAng != cl)
+		float clamped = Mathf.Clamp(newAng, angMin, angMax);
+		if(newAng != clamped)
 		{
-			newAng = cl;
-			float lng = newPoint.magnitude;
-			newAng = newAng *  0.0174532925f;
+			newAng = clamped;
+			float length = newPoint.magnitude;
+			newAng = newAng *  Mathf.Deg2Rad;
 			newPoint = new Vector2(Mathf.Cos(newAng), -Mathf.Sin(newAng));
-			newPoint *= lng;
+			newPoint *= length;
 		}
 		return newPoint;
 	}
@@ -127,13 +127,12 @@ public partial class ThrowingControlSwipe : ThrowControl
 		Vector2 destDirVector = vectEnd  - vectStart;
 		
 		float len = destDirVector.magnitude;
-		Vector2 ret = destDirVector.normalized;
+		Vector2 direction = destDirVector.normalized;
 		float scale = len/(Screen.height);
-		Vector3 moveVect = new Vector3(ret.x,ret.y, 0) * scale;
-		return moveVect;
+		return new Vector3(direction.x,direction.y, 0) * scale;
 	}
 
-	protected void throwGranade(Vector2 vectStart, Vector2 vectEnd) {
+	protected void throwGrenade(Vector2 vectStart, Vector2 vectEnd) {
 		Vector3 moveVect = getDestDirection(vectStart, vectEnd);
 		if(moveVect != Vector3.zero) {
 			if(shooter == null) {

@@ -13,7 +13,7 @@ public partial class ThrowingControlSwipe
 	{
 		float upAngle = Mathf.Atan2(from.y - to.y, to.x - from.x) * 57.29578f;
 		if(clampToShooter) {
-			upAngle = Mathf.Clamp(upAngle, minan, maxan);
+			upAngle = Mathf.Clamp(upAngle, minAngle, maxAngle);
 		}
 		arrowAngle = -upAngle;
 		Vector2 end = arrowStart + (to - from);
