@@ -11,37 +11,37 @@ public class ColorPlayerRenderer : GUIRendererObject {
 
     private int playerId;
 
-    private float scWHalf;
-    private float scHHalf;
+    private float halfScreenWidth;
+    private float halfScreenHeight;
 
     private float speedFactor = 2f;
     private float heightTitleFactor = 0.2f;
 
-    public ColorPlayerRenderer(Texture text, string pn, string ht, MultiResSkin skin, int playerId)
+    public ColorPlayerRenderer(Texture texture, string name, string hint, MultiResSkin skin, int playerId)
         : base(skin) 
         {
         
 
         
-        scWHalf = Screen.width / 2.0f;
-        scHHalf = Screen.height / 2.0f;
+        halfScreenWidth = Screen.width / 2.0f;
+        halfScreenHeight = Screen.height / 2.0f;
         this.playerId = playerId;
-        playerName = pn;
-        hintText = ht;
-        backgroundTexture = text;
+        playerName = name;
+        hintText = hint;
+        backgroundTexture = texture;
         updateInternal();
     }
 
-    public override void addRendererAction(string name, ActionClickHandler handler, bool enab) {
+    public override void addRendererAction(string name, ActionClickHandler handler, bool enabled) {
 
     }
 
     protected override void updateInternal() {
         if (playerId == 0) {
-            drawRect = new Rect(currentX, currentY, scWHalf, Screen.height);
+            drawRect = new Rect(currentX, currentY, halfScreenWidth, Screen.height);
         }
         else {
-            drawRect = new Rect(currentX + scWHalf, currentY, scWHalf, Screen.height);
+            drawRect = new Rect(currentX + halfScreenWidth, currentY, halfScreenWidth, Screen.height);
         }
 
         labelRect = new Rect(drawRect.x, drawRect.y, drawRect.width, drawRect.height * heightTitleFactor);

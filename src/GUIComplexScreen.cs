@@ -49,9 +49,8 @@ public abstract class GUIComplexScreen : MonoBehaviour {
     }
 
     protected float getCenterScaledPosForObject(float width, float sc) {
-        float whi = getScalledSize(width, sc);
-        float posx = Screen.width / 2.0f - whi / 2.0f;
-        return posx;
+        float scaledWidth = getScalledSize(width, sc);
+        return Screen.width / 2.0f - scaledWidth / 2.0f;
     }
 
     protected float getCenterScaledPosForImage(Texture txt, float sc) {
@@ -72,8 +71,8 @@ public abstract class GUIComplexScreen : MonoBehaviour {
         scale = Screen.width / patternWidthScreenScale;
     }
 
-    protected void calculateToScreenHeightScale(float patternWidthScreenScale) {
-        scale = Screen.height / patternWidthScreenScale;
+    protected void calculateToScreenHeightScale(float patternHeightScreenScale) {
+        scale = Screen.height / patternHeightScreenScale;
     }
 
     protected void renderGUIObjects() {

@@ -22,7 +22,7 @@ public abstract class GUIRendererObject {
 	protected float lastTimeDelta;
 	protected bool fading = false;
 	
-	protected Color aj;
+	protected Color savedColor;
 	
 	public GUIRendererObject(){
 		currentX = Screen.width;
@@ -318,11 +318,11 @@ public abstract class GUIRendererObject {
 	public void render(){
 		GUI.skin = currentSkin;
 		if(fading){
-			aj = GUI.color;
-			GUI.color = new Color(aj.r, aj.g, aj.b, currentAlpha);
+			savedColor = GUI.color;
+			GUI.color = new Color(savedColor.r, savedColor.g, savedColor.b, currentAlpha);
 		}// end if
 		renderInternal();
-		if(fading) GUI.color = aj;
+		if(fading) GUI.color = savedColor;
 	}// end render function
 	
 	/// <summary>
@@ -390,15 +390,15 @@ public abstract class GUIRendererObject {
 	
 	
 	
-	protected void renderLabelWithShadow(float x, float y, float width, float height, string textTorender) {	
+	protected void renderLabelWithShadow(float x, float y, float width, float height, string textToRender) {	
 
 		float xgap=3.0F;
 		float ygap=3.0F;
 		GUI.contentColor = new Color(0.0f,0.0f,0.0f,0.9f);
-		GUI.Label (new Rect(x+xgap, y+ygap , width, height), textTorender);
+		GUI.Label (new Rect(x+xgap, y+ygap , width, height), textToRender);
 		
 		
 		GUI.contentColor = new Color(1F,1F,1F,1F);
-		GUI.Label (new Rect(x, y, width, height), textTorender);
+		GUI.Label (new Rect(x, y, width, height), textToRender);
 	}// end renderLabelWithShadow
 }

@@ -4,7 +4,7 @@ public class GetNamesWindow : GUIRendererObject {
 	
 	private Rect dialogRect, firstPlayerName, firstPlayerTextbox, secondPlayerName,secondPlayerTextbox, confirmButtonRect;
 	
-	private float ww, hh;
+	private float dialogWidth, dialogHeight;
 	private float widthScale = 0.9f, heightScale =0.6f;
 	private float buttonHeight = 0.12f;
 	
@@ -16,16 +16,16 @@ public class GetNamesWindow : GUIRendererObject {
 	
 	private ActionClickHandler onConfirmHandler;
 	public GetNamesWindow(float w, float h, MultiResSkin skin) : base(skin){
-		this.ww = w * Screen.width;
-		this.hh = h * Screen.height;
+		this.dialogWidth = w * Screen.width;
+		this.dialogHeight = h * Screen.height;
 		calculateRects();
 	}// end constructor
 	
 	private void calculateRects(){
-		float destX = (Screen.width - ww)/2;
-		float destY = (Screen.height - hh)/2;
+		float destX = (Screen.width - dialogWidth)/2;
+		float destY = (Screen.height - dialogHeight)/2;
 		
-		dialogRect = new Rect(destX + currentX, destY + currentY, ww, hh);
+		dialogRect = new Rect(destX + currentX, destY + currentY, dialogWidth, dialogHeight);
 		
 		float firstPlayerNameHeight = heightScale * dialogRect.height / 4f;
 		float firstPlayerNameWidth = widthScale * dialogRect.width;

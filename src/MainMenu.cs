@@ -40,7 +40,7 @@ public class MainMenu : GUIComplexScreen {
     protected ClickableImagesGrid leftButtonsSinglePlayer;
     protected ClickableImagesGrid rightButtonsSinglePlayer;
 
-    protected ClickableImagesGrid leftButtonsCapmpaignPlayer;
+    protected ClickableImagesGrid leftButtonsCampaignPlayer;
     protected ClickableImagesGrid rightButtonsCampaignPlayer;
 
     protected SlideMessage completedAxis;
@@ -147,7 +147,7 @@ public class MainMenu : GUIComplexScreen {
 
         initSinglePlayerMenu();
 
-        initCampaignrMenu();
+        initCampaignMenu();
         initCompletedLabels();
 
         initOptions();
@@ -180,8 +180,7 @@ public class MainMenu : GUIComplexScreen {
         if(gameManager.hasAdvert) {
             fullVersionButton.show(ShowDirection.DOWN, true);
         }
-        float vv = UnityEngine.Random.value;
-        if(vv < 0.6f) {
+        if(UnityEngine.Random.value < 0.6f) {
             gameManager.showAdvertIfNeeded();
         }
     }
@@ -252,27 +251,27 @@ public class MainMenu : GUIComplexScreen {
     }
 
     private void initCompletedLabels() {
-        float margin = 0.1f;
+        float height = 0.1f;
         float posMargin = 0.9f;
         float width = twoButtonsWidth;
         Vector2 pos = new Vector2(firstColumnPosition.x, (topAliesLogo.getPosition().y + posMargin * topAliesLogo.getHeight()) / Screen.height );
-        completedAlied = new SlideMessage(pos, width, margin, "COMPLETED " + gameManager.getCompletness(BelongTo.ALIES) + "%" ,completedLabelsSkin,false);
+        completedAlied = new SlideMessage(pos, width, height, "COMPLETED " + gameManager.getCompletness(BelongTo.ALIES) + "%" ,completedLabelsSkin,false);
         addRendererIfNeeded(completedAlied);
         pos = new Vector2(secondColumnPosition.x, (topAliesLogo.getPosition().y + posMargin * topAliesLogo.getHeight()) / Screen.height);
-        completedAxis = new SlideMessage(pos, width, margin, "COMPLETED " + gameManager.getCompletness(BelongTo.AXIS) + "%",completedLabelsSkin,false);
+        completedAxis = new SlideMessage(pos, width, height, "COMPLETED " + gameManager.getCompletness(BelongTo.AXIS) + "%",completedLabelsSkin,false);
         addRendererIfNeeded(completedAxis);
     }
 
     private void initFractionLogos(float scale) {
-        float w1 = getScalledSize(aliedLogo.width, scale);
-        float w2 = getScalledSize(axisLogo.width, scale);
-        float w3 = logosFractionMargin * Screen.width;
-        float width = w1 + w2 + w3;
+        float alliedLogoWidth = getScalledSize(aliedLogo.width, scale);
+        float axisLogoWidth = getScalledSize(axisLogo.width, scale);
+        float logosGap = logosFractionMargin * Screen.width;
+        float width = alliedLogoWidth + axisLogoWidth + logosGap;
         float x = (Screen.width - width) / 2.0f;
         topAliesLogo = new ClickableImage(aliedLogo,scale,x, logosTopMargin * Screen.height);
         topAliesLogo.setShowingSpeedFactor(defaultShowingSpeed);
         addRendererIfNeeded(topAliesLogo);
-        x += (w1 + w3);
+        x += (alliedLogoWidth + logosGap);
         topAxisLogo = new ClickableImage(axisLogo,scale,x, logosTopMargin * Screen.height);
         topAxisLogo.setShowingSpeedFactor(defaultShowingSpeed);
         addRendererIfNeeded(topAxisLogo);
@@ -291,7 +290,7 @@ public class MainMenu : GUIComplexScreen {
         addClickable(leftButtonsSinglePlayer);
 
         rightButtonsSinglePlayer = new ClickableImagesGrid(1, 2, secondColumnPosition, twoButtonsWidth, twoButtonsHeight, topPadding);
-        rightButtonsSinglePlayer.addButton(airboneButton, new ActionClickHandler(onAirbone));
+        rightButtonsSinglePlayer.addButton(airboneButton, new ActionClickHandler(onAirborne));
         rightButtonsSinglePlayer.addButton(returnButton, new ActionClickHandler(onBackToMain));
         rightButtonsSinglePlayer.setShowingSpeedFactor(defaultShowingSpeed);
 
@@ -303,15 +302,15 @@ public class MainMenu : GUIComplexScreen {
         loadLevel(gameManager.airstrikeSinglePlayerGameLevel);
     }
 
-    private void initCampaignrMenu() {
-        leftButtonsCapmpaignPlayer = new ClickableImagesGrid(1,3, 
+    private void initCampaignMenu() {
+        leftButtonsCampaignPlayer = new ClickableImagesGrid(1,3, 
                                                              new Vector2(firstColumnPosition.x,threeButtonsY),
                                                              twoButtonsWidth, threeButtonsHeight,topPadding);
-        leftButtonsCapmpaignPlayer.addButton(continueGameButton, new ActionClickHandler(onContinueAlies), gameManager.canContinueGame(BelongTo.ALIES));
-        leftButtonsCapmpaignPlayer.addButton(newGameButton,      new ActionClickHandler(onNewGameAlies));
-        leftButtonsCapmpaignPlayer.setShowingSpeedFactor(defaultShowingSpeed);
-        addRendererIfNeeded(leftButtonsCapmpaignPlayer);
-        addClickable(leftButtonsCapmpaignPlayer);
+        leftButtonsCampaignPlayer.addButton(continueGameButton, new ActionClickHandler(onContinueAlies), gameManager.canContinueGame(BelongTo.ALIES));
+        leftButtonsCampaignPlayer.addButton(newGameButton,      new ActionClickHandler(onNewGameAlies));
+        leftButtonsCampaignPlayer.setShowingSpeedFactor(defaultShowingSpeed);
+        addRendererIfNeeded(leftButtonsCampaignPlayer);
+        addClickable(leftButtonsCampaignPlayer);
 
         rightButtonsCampaignPlayer = new ClickableImagesGrid(1,3,
                                                              new Vector2(secondColumnPosition.x,threeButtonsY),
@@ -364,7 +363,7 @@ public class MainMenu : GUIComplexScreen {
         loadLevel(gameManager.getMapLevelIdForCurrentFraction());
     }
 
-    private void onAirbone() {
+    private void onAirborne() {
         Debug.Log("airbone map: " + gameManager.airborneSinglePlayerGameLevel);
         loadLevel(gameManager.airborneSinglePlayerGameLevel);
     }
@@ -404,7 +403,7 @@ public class MainMenu : GUIComplexScreen {
         completedAxis.show(ShowDirection.DOWN, showingAnimation);
         completedAlied.show(ShowDirection.DOWN, showingAnimation);
 
-        leftButtonsCapmpaignPlayer.show(ShowDirection.RIGHT, showingAnimation);
+        leftButtonsCampaignPlayer.show(ShowDirection.RIGHT, showingAnimation);
         rightButtonsCampaignPlayer.show(ShowDirection.LEFT, showingAnimation);
     }
 
@@ -427,7 +426,7 @@ public class MainMenu : GUIComplexScreen {
         topSelectCampaign.hide(ShowDirection.UP, showingAnimation);
         completedAxis.hide(ShowDirection.UP, showingAnimation);
         completedAlied.hide(ShowDirection.UP, showingAnimation);
-        leftButtonsCapmpaignPlayer.hide(ShowDirection.LEFT, showingAnimation);
+        leftButtonsCampaignPlayer.hide(ShowDirection.LEFT, showingAnimation);
         rightButtonsCampaignPlayer.hide(ShowDirection.RIGHT, showingAnimation);
     }
 

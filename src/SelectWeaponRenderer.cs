@@ -225,8 +225,8 @@ public class SelectWeaponRenderer : GUIComplexScreen
         GameObject mainCamera = GameObject.Find("Main Camera");
         if (mainCamera != null)
         {
-            RaldaraCameraControl ac = (RaldaraCameraControl)mainCamera.GetComponent<RaldaraCameraControl>();
-            ac.setBarracksRenderer(barracksRenderer);
+            RaldaraCameraControl cameraControl = mainCamera.GetComponent<RaldaraCameraControl>();
+            cameraControl.setBarracksRenderer(barracksRenderer);
         }
         br.show();
     }
