@@ -143,9 +143,9 @@ public class BarracksRenderer : GUIComplexScreen {
 	 */
 	private void initPossibleWeaponsData() {
 		weaponsData = new ArrayList();
-		GameObject[] objs = gameManager.getWeaponShopDataForCurrentFraciton();
-		for (int i = 0; i < objs.Length; i++) {
-			weaponsData.Add(objs[i].GetComponent<WeaponShopData>());
+		GameObject[] weaponObjects = gameManager.getWeaponShopDataForCurrentFraciton();
+		for (int i = 0; i < weaponObjects.Length; i++) {
+			weaponsData.Add(weaponObjects[i].GetComponent<WeaponShopData>());
 		}
 	}
 	
@@ -188,9 +188,9 @@ public class BarracksRenderer : GUIComplexScreen {
 		} else {
 			calculateToScreenWidthScale(basisScaleWidth);
 		}
-		float heigth = twoButtonsHeight * Screen.height;
-		float partWidth = (heigth - 2 * topPadding * Screen.height) / 2.0f;
-		float calcedScale = partWidth / buyTxt.height;
+		float height = twoButtonsHeight * Screen.height;
+		float buttonHeight = (height - 2 * topPadding * Screen.height) / 2.0f;
+		float calcedScale = buttonHeight / buyTxt.height;
 		twoButtonsWidth = calcedScale * buyTxt.width / Screen.width;
 		buttonsSideMargin = 1.0f - twoButtonsWidth * 2;
 		firstColumnPosition = new Vector2(2 * buttonsSideMargin / 5, twoButtonsY);
@@ -224,8 +224,8 @@ public class BarracksRenderer : GUIComplexScreen {
 		pagesLabelWidth, pagesLabelHeight, getCurrenMoneyMessage(), moneyMessSkin, false);
 		addRendererIfNeeded(moneyMessage);
 		
-		float prevButton = (prevPageButton.getWidth() + titleMargin * Screen.width) / Screen.width;
-		float contentWidth = 1.0f - 2 * prevButton;
+		float sideWidth = (prevPageButton.getWidth() + titleMargin * Screen.width) / Screen.width;
+		float contentWidth = 1.0f - 2 * sideWidth;
 		getNewWeaponsGrid();
 		
 		defaultShowingSpeed = 1.0f;
@@ -316,10 +316,10 @@ public class BarracksRenderer : GUIComplexScreen {
 	 * Inits weapons grid with new data.
 	 */
 	private void getNewWeaponsGrid() {
-		float prevButton = (prevPageButton.getWidth() + titleMargin * Screen.width) / Screen.width;
-		float contentWidth = 1.0f - 2 * prevButton;
+		float sideWidth = (prevPageButton.getWidth() + titleMargin * Screen.width) / Screen.width;
+		float contentWidth = 1.0f - 2 * sideWidth;
 		weaponsGrid = new WeaponItemsGrid(weaponsSkin, itemNormalBack, itemActiveBack, weaponsPerPage, 1,
-			new Vector2(prevButton, pageButtonY), contentWidth, itemsHeight, itemsPadding);
+			new Vector2(sideWidth, pageButtonY), contentWidth, itemsHeight, itemsPadding);
 		currentWeaponsData = getCurrentWeaponData();
 		if (currentWeaponsData[0] != null) {
 			weaponsGrid.addButton(currentWeaponsData[0].shopImage, new ActionClickHandler(onWeapon0), (int)currentWeaponsData[0].price, 
@@ -453,15 +453,15 @@ public class BarracksRenderer : GUIComplexScreen {
 	/**
 	 * Returns string with small item info.
 	 */
-	private string getSmallWeaponInfo(WeaponShopData w) {
-		if (w.heal == 0 && !w.liberate) {
-			return "RANGE: " + w.range + " POWER: " + w.power;
-		} else if (w.liberate) {
+	private string getSmallWeaponInfo(WeaponShopData weapon) {
+		if (weapon.heal == 0 && !weapon.liberate) {
+			return "RANGE: " + weapon.range + " POWER: " + weapon.power;
+		} else if (weapon.liberate) {
 			return "LIBERATES ALL PRISONERS";
-		} else if (w.heal == -1) {
+		} else if (weapon.heal == -1) {
 			return "RESTORES TOTAL ENERGY";
 		} else {
-			return "RESTORES " + w.heal + " HEART";
+			return "RESTORES " + weapon.heal + " HEART";
 		}
 	}
 

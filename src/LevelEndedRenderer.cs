@@ -16,67 +16,67 @@ public class LevelEndedRenderer : GUIComplexScreen {
 	public MultiResSkin downSkin;
 
 	/// <summary>
-	/// The replay text.
+	/// The replay texture.
 	/// </summary>
 	public Texture replayTxt;
 
 	/// <summary>
-	/// The next level text.
+	/// The next level texture.
 	/// </summary>
 	public Texture nextLevelTxt;
 
 	/// <summary>
-	/// The barracks text.
+	/// The barracks texture.
 	/// </summary>
 	public Texture barracksTxt;
 
 	/// <summary>
-	/// The map text.
+	/// The map texture.
 	/// </summary>
 	public Texture mapTxt;
 
 	/// <summary>
-	/// The leaderboards text.
+	/// The leaderboards texture.
 	/// </summary>
 	public Texture leaderboardsTxt;
 
 	/// <summary>
-	/// The medals text.
+	/// The medals texture.
 	/// </summary>
 	public Texture medalsTxt;
 
 	/// <summary>
-	/// The back text.
+	/// The back texture.
 	/// </summary>
 	public Texture returnTxt;
 
 	/// <summary>
-	/// The medal faded text.
+	/// The medal faded texture.
 	/// </summary>
 	protected Texture[] medalFadedTxt;
 
 	/// <summary>
-	/// The medal normal text.
+	/// The medal normal texture.
 	/// </summary>
 	protected Texture[] medalNormalTxt;
 
 	/// <summary>
-	/// The medals normal allies text.
+	/// The medals normal allies texture.
 	/// </summary>
 	public Texture[] medalsNormalAliesTxt;
 
 	/// <summary>
-	/// The medals faded allies text.
+	/// The medals faded allies texture.
 	/// </summary>
 	public Texture[] medalsFadedAliesTxt;
 
 	/// <summary>
-	/// The medals normal axis text.
+	/// The medals normal axis texture.
 	/// </summary>
 	public Texture[] medalsNormalAxisTxt;
 
 	/// <summary>
-	/// The medals faded axis text.
+	/// The medals faded axis texture.
 	/// </summary>
 	public Texture[] medalsFadedAxisTxt;
 
@@ -257,14 +257,14 @@ public class LevelEndedRenderer : GUIComplexScreen {
 	/// <param name="mapName">Map name.</param>
 	/// <param name="score">Score.</param>
 	/// <param name="time">Time.</param>
-	/// <param name="m">M.</param>
+	/// <param name="endMode">End mode.</param>
 	/// <param name="score2">Score2.</param>
-	/// <param name="p1">P1.</param>
-	/// <param name="p2">P2.</param>
-	public void initControls(ShowReason reason,int activeMedals,string mapName,int score,float time,EndLevelMode m,
-	                         int score2 = 0, string p1 = "", string p2 = "") {
+	/// <param name="player1Name">Player1 name.</param>
+	/// <param name="player2Name">Player2 name.</param>
+	public void initControls(ShowReason reason,int activeMedals,string mapName,int score,float time,EndLevelMode endMode,
+	                         int score2 = 0, string player1Name = "", string player2Name = "") {
 
-		this.mode = m;
+		this.mode = endMode;
 
 		gameManager = GameManagerScript.getGameManager();
 
@@ -304,7 +304,7 @@ public class LevelEndedRenderer : GUIComplexScreen {
 		                                     twoButtonsHeight,topPadding);
 		leftButtonsMain.addButton(replayTxt, new ActionClickHandler(onReplay), true);
 
-		if (reason == ShowReason.WON && m != EndLevelMode.MULTIPLAYER) {
+		if (reason == ShowReason.WON && endMode != EndLevelMode.MULTIPLAYER) {
 			leftButtonsMain.addButton(nextLevelTxt, new ActionClickHandler(onNextLevel), true);
 		}
 
@@ -318,9 +318,9 @@ public class LevelEndedRenderer : GUIComplexScreen {
 		rightButtonsMain = new ClickableImagesGrid(1, 2, secondColumnPosition, secondColumnWidth, 
 		                                      twoButtonsHeight, topPadding);
 
-		Debug.Log("End mode: " + m);
+		Debug.Log("End mode: " + endMode);
 
-		if (m == EndLevelMode.CAMPAIGN) {
+		if (endMode == EndLevelMode.CAMPAIGN) {
 			rightButtonsMain.addButton(barracksTxt, new ActionClickHandler(onBarracks), true);
 			rightButtonsMain.addButton(mapTxt, new ActionClickHandler(onMap), true);
 		} else {
@@ -335,30 +335,30 @@ public class LevelEndedRenderer : GUIComplexScreen {
 
 		float currentButtonScale = leftButtonsMain.getLastButtonScale();
 
-		float lxPosition = (secondColumnPosition.x + secondColumnWidth) * Screen.width - currentButtonScale * leaderboardsTxt.width;
+		float leaderboardX = (secondColumnPosition.x + secondColumnWidth) * Screen.width - currentButtonScale * leaderboardsTxt.width;
 
 		float leaderboardY = this.leaderboardY * Screen.height;
 
-		leaderboardsButton = new ClickableImage(leaderboardsTxt, currentButtonScale, lxPosition, leaderboardY, 
+		leaderboardsButton = new ClickableImage(leaderboardsTxt, currentButtonScale, leaderboardX, leaderboardY, 
 		                                        new ActionClickHandler(onLeaderboards), true);
 		addRendererIfNeeded(leaderboardsButton);
 		addClickable(leaderboardsButton);
 
 		float medalsMargin = this.medalsMargin * Screen.height;
 
-		float mxPosition = (2f * lxPosition + leaderboardsButton.getWidth()) / 2f 
+		float medalsX = (2f * leaderboardX + leaderboardsButton.getWidth()) / 2f 
 			- currentButtonScale * medalsTxt.width / 2f ;
 
-		float myPosition = leaderboardY + medalsMargin + leaderboardsButton.getHeight();
+		float medalsY = leaderboardY + medalsMargin + leaderboardsButton.getHeight();
 
-		medalsButton = new ClickableImage(medalsTxt, currentButtonScale, mxPosition, myPosition,
+		medalsButton = new ClickableImage(medalsTxt, currentButtonScale, medalsX, medalsY,
 		                                        null, true);
 
 		if (reason == ShowReason.WON) {
 			addRendererIfNeeded(medalsButton);
 		}
 
-		medalsPosition = new Vector2(lxPosition / Screen.width, (myPosition + medalsButton.getHeight()) / Screen.height);
+		medalsPosition = new Vector2(leaderboardX / Screen.width, (medalsY + medalsButton.getHeight()) / Screen.height);
 
 		float mgHeight = (secondColumnPosition.y * Screen.height - medalsPosition.y * Screen.height) / Screen.height;
 
@@ -395,10 +395,10 @@ public class LevelEndedRenderer : GUIComplexScreen {
 		string txt = " FAILED!";
 
 		if (reason == ShowReason.WON) {
-			if (m != EndLevelMode.MULTIPLAYER) {
+			if (endMode != EndLevelMode.MULTIPLAYER) {
 				txt = " COMPLETED!";
 			} else {
-				txt = p1 + ": " + score + "\n" + p2 + ": " + score2;
+				txt = player1Name + ": " + score + "\n" + player2Name + ": " + score2;
 			}
 		}
 
@@ -413,10 +413,10 @@ public class LevelEndedRenderer : GUIComplexScreen {
 
 		string msTxt = string.Empty;
 
-		if (reason == ShowReason.WON && m != EndLevelMode.MULTIPLAYER) {
+		if (reason == ShowReason.WON && endMode != EndLevelMode.MULTIPLAYER) {
 			msTxt = "SCORE: " + score + "\nTIME: " 
 				+ gameManager.formatTimeString(time);
-		} else if (reason == ShowReason.WON && m == EndLevelMode.MULTIPLAYER) {
+		} else if (reason == ShowReason.WON && endMode == EndLevelMode.MULTIPLAYER) {
 			msTxt = "Good job!";
 		} else if (reason == ShowReason.LOST_KILLE_ALIED) {
 			msTxt = "YOU SHOULDN'T KILL YOUR SOLDIERS";
@@ -531,8 +531,7 @@ public class LevelEndedRenderer : GUIComplexScreen {
 	/// <returns>The camera.</returns>
 	private RaldaraCameraControl getCamera() {
 		GameObject cameraObject = GameObject.Find("Main Camera");
-		RaldaraCameraControl camera = cameraObject.GetComponent<RaldaraCameraControl>();
-		return camera;
+		return cameraObject.GetComponent<RaldaraCameraControl>();
 	}
 
 	/// <summary>

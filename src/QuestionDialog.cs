@@ -6,16 +6,16 @@ public class QuestionDialog : IntroInfo {
 	protected string yesStr = "YES";
 	protected string noStr = "NO";
 	
-	public QuestionDialog(ActionClickHandler onYesH, ActionClickHandler onNoH, MultiResSkin mSki, string mess) : base(mSki,mess){
+	public QuestionDialog(ActionClickHandler onYesH, ActionClickHandler onNoH, MultiResSkin skin, string mess) : base(skin,mess){
 		onYes = onYesH;
 		onNo = onNoH;
 		
 		defMargin = 0.02f *Screen.height;
 	}// end constructor
 	
-	public QuestionDialog (string yess, string nos, ActionClickHandler onYesH, ActionClickHandler onNoH, MultiResSkin mSki, string mess) : this(onYesH, onNoH, mSki, mess){
-		yesStr  = yess;
-		noStr = nos;
+	public QuestionDialog (string yesText, string noText, ActionClickHandler onYesH, ActionClickHandler onNoH, MultiResSkin skin, string mess) : this(onYesH, onNoH, skin, mess){
+		yesStr  = yesText;
+		noStr = noText;
 	}// end QuestionDialog
 	
 	protected virtual void renderContent(float xloc){
@@ -23,15 +23,15 @@ public class QuestionDialog : IntroInfo {
 	}// end renderContent
 	
 	public override void renderInternal(){
-		float yess = (Screen.width - widthPerc*Screen.width)/2;
+		float offsetX = (Screen.width - widthPerc*Screen.width)/2;
 		float width = (widthPerc*Screen.width - 3*defMargin)/2;
-		GUI.Box(new Rect(currentX +yess, topMargin * Screen.height, widthPerc * Screen.width, boxHeight), string.Empty);
-		renderContent(currentX+yess);
-		if(GUI.Button(new Rect(currentX+yess + defMargin, buttonLocY, width, buttonHeight), yesStr)){
+		GUI.Box(new Rect(currentX +offsetX, topMargin * Screen.height, widthPerc * Screen.width, boxHeight), string.Empty);
+		renderContent(currentX+offsetX);
+		if(GUI.Button(new Rect(currentX+offsetX + defMargin, buttonLocY, width, buttonHeight), yesStr)){
 			onYes();
 		}// end if
 		
-		if(GUI.Button(new Rect(currentX+yess + width + 2*defMargin, buttonLocY, (widthPerc*Screen.width - 3*defMargin)/2, buttonHeight), noStr)){
+		if(GUI.Button(new Rect(currentX+offsetX + width + 2*defMargin, buttonLocY, (widthPerc*Screen.width - 3*defMargin)/2, buttonHeight), noStr)){
 			onNo();
 		}// end if
 	}// end renderInternal

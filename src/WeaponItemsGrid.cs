@@ -6,7 +6,7 @@ public class WeaponItemsGrid : ClickableImagesGrid
     protected Texture normalBackTxt;
     protected Texture activeBackTxt;
 	protected MultiResSkin itemsSkin;
-    public WeaponItemsGrid(MultiResSkin itSkin, Texture normalBack, Texture activeBack, int cols, int rs, Vector2 pos, float width, float height, float paddingg) : base(cols, rs, pos, width, height, paddingg)
+    public WeaponItemsGrid(MultiResSkin itSkin, Texture normalBack, Texture activeBack, int cols, int rows, Vector2 pos, float width, float height, float paddingFactor) : base(cols, rows, pos, width, height, paddingFactor)
     {
 		normalBackTxt = normalBack;
 		activeBackTxt = activeBack;
@@ -18,8 +18,8 @@ public class WeaponItemsGrid : ClickableImagesGrid
 	{
 		updateCurrentPosAndScale(normalBackTxt);
 		
-		WeaponShopItem itemBut = new WeaponShopItem(itemsSkin, normalBackTxt, activeBackTxt, topTxt, scale, currentX, currentY, handler, owned, price, forShots);
-		buttons.Add(itemBut);
+		WeaponShopItem item = new WeaponShopItem(itemsSkin, normalBackTxt, activeBackTxt, topTxt, scale, currentX, currentY, handler, owned, price, forShots);
+		buttons.Add(item);
 		currentButtonIndex++;
 	}
 
@@ -27,8 +27,8 @@ public class WeaponItemsGrid : ClickableImagesGrid
 	{
 		updateCurrentPosAndScale(normalBackTxt);
 		
-		WeaponShopItemForce itemBut = new WeaponShopItemForce(itemsSkin, normalBackTxt, activeBackTxt, topTxt, scale, currentX, currentY, handler, owned, range, force, heal);
-		buttons.Add(itemBut);
+		WeaponShopItemForce item = new WeaponShopItemForce(itemsSkin, normalBackTxt, activeBackTxt, topTxt, scale, currentX, currentY, handler, owned, range, force, heal);
+		buttons.Add(item);
 		currentButtonIndex++;
 	}
 

@@ -30,9 +30,9 @@ public class WeaponShopData : MonoBehaviour {
     public void setInitialOwnedNumber() {
         ownedNumber = startOwnedNumber;
     }
-    public void decreaseOwnedAmmo(int i) 
+    public void decreaseOwnedAmmo(int amount) 
 	{
-		ownedNumber-= i;
+		ownedNumber-= amount;
 	}
 
     public int getOwnedNumber() 

@@ -6,10 +6,10 @@ public class WeaponShopItemForce : WeaponShopItem
 	protected int force;
 	protected int heal;
 
-	public WeaponShopItemForce(MultiResSkin skin, Texture background, Texture backgroundAct, Texture textureImage, float scale, float posx, float posy, ActionClickHandler handler, int owned, int range, int forc, int hh) : base(skin, background, backgroundAct, textureImage, scale, posx, posy, handler, owned, range, 0)
+	public WeaponShopItemForce(MultiResSkin skin, Texture background, Texture backgroundAct, Texture textureImage, float scale, float posx, float posy, ActionClickHandler handler, int owned, int range, int forceAmount, int healAmount) : base(skin, background, backgroundAct, textureImage, scale, posx, posy, handler, owned, range, 0)
 	{
-		force = forc;
-		heal = hh;
+		force = forceAmount;
+		heal = healAmount;
 		priceMess.updateContent (getPriceString ());
 	}
 
