@@ -177,22 +177,22 @@ public class GameManagerScript : MonoBehaviour {
 		GameObject mopubPref=mopubPrefabAndroid;
 		
 		if(hasIntersistialAdvert)
-			createObjectFromPRefabWithName(chartPref, "ChartBoostManager");
+			createObjectFromPrefabWithName(chartPref, "ChartBoostManager");
 		
 		if(hasAdvert || hasIntersistialAdvert)
-			createObjectFromPRefabWithName(mopubPref, "MoPubManager");
+			createObjectFromPrefabWithName(mopubPref, "MoPubManager");
 		
 		ChartBoostAndroid.init(chartboostId, chartboostSignature);
 	}
 	
-	protected void createObjectFromPRefabWithName(GameObject pref, string namee)
+	protected void createObjectFromPrefabWithName(GameObject pref, string objectName)
 	{
 		if(pref!=null)
 		{
 			//Clone the prefab
 			GameObject theObject=(GameObject)Instantiate(pref);
 			//Set the new created object name to match the prefab one:
-			theObject.name=namee;
+			theObject.name=objectName;
 		}
 	}
 	
@@ -221,11 +221,11 @@ public class GameManagerScript : MonoBehaviour {
 		{
 			float r=Random.value;
 			
-			bool ISI= ChartBoostAndroid.hasCachedInterstitial("Default");
-			bool ISDEF= ChartBoostAndroid.hasCachedInterstitial(null);
-			Debug.Log("CHARTBOOST: "+ISI+" "+ISDEF);
+			bool cachedForDefault= ChartBoostAndroid.hasCachedInterstitial("Default");
+			bool cachedForNull= ChartBoostAndroid.hasCachedInterstitial(null);
+			Debug.Log("CHARTBOOST: "+cachedForDefault+" "+cachedForNull);
 			
-			if(ISDEF && r<0.8f)
+			if(cachedForNull && r<0.8f)
 			{
 					Debug.Log("Showing chartboost intersistial null");
 					ChartBoostAndroid.showInterstitial(null);
@@ -234,7 +234,7 @@ public class GameManagerScript : MonoBehaviour {
 			{
 				if(revmob!=null)
 				{
-					if(r<0.9f || (!ISI))
+					if(r<0.9f || (!cachedForDefault))
 					{
 						Debug.Log("Showing revmob intersistial");
 						if(r>0.97f)
@@ -242,13 +242,13 @@ public class GameManagerScript : MonoBehaviour {
 						else
 							revmob.ShowFullscreen();
 					}
-					else if(ISI)
+					else if(cachedForDefault)
 					{
 						Debug.Log("Showing chartboost intersistial def");
 						ChartBoostAndroid.showInterstitial("Default");
 					}
 				}
-				else if(ISI)
+				else if(cachedForDefault)
 				{
 					Debug.Log("Showing chartboost intersistial def");
 					ChartBoostAndroid.showInterstitial("Default");
@@ -473,16 +473,16 @@ public class GameManagerScript : MonoBehaviour {
 			Debug.Log("found "+objectsInScene.Length);
 			foreach( GameObject physobject in objectsInScene )
 			{	
-				AudioSource[] clips=physobject.GetComponents<AudioSource>();
-      			if(clips!=null)
+				AudioSource[] audioSources=physobject.GetComponents<AudioSource>();
+      			if(audioSources!=null)
       			{
-      				for(int i=0; i<clips.Length; i++)
+      				for(int i=0; i<audioSources.Length; i++)
       				{
-      					if(clips[i]!=null && clips[i].isPlaying && clips[i].gameObject!=this.gameObject)
+      					if(audioSources[i]!=null && audioSources[i].isPlaying && audioSources[i].gameObject!=this.gameObject)
 	      				{
-	      					clips[i].mute=!flag;
+	      					audioSources[i].mute=!flag;
 	      					if(flag)
-	      						clips[i].Play();
+	      						audioSources[i].Play();
 	      				}
       				}
       			}
@@ -534,26 +534,26 @@ public class GameManagerScript : MonoBehaviour {
 		dataLoader.storePoints((int)totalPoints, currentFraction);
 	}
 	
-	protected void setWeaponAmount(int wepaonId, int val)
+	protected void setWeaponAmount(int weaponId, int val)
 	{
-		WeaponShopData res=getWeaponById(wepaonId);
-		if(res!=null)
-			res.setOwnedUnits(val);
+		WeaponShopData weapon=getWeaponById(weaponId);
+		if(weapon!=null)
+			weapon.setOwnedUnits(val);
 	}
 	
 	private void loadData()
 	{
 		dataLoader=new PersistentDataLoader();
 		//Money:
-		float mny=dataLoader.getStoredMoney(currentFraction);
-		if(mny!=-1)
-			currentMoney=mny;
-		Debug.Log("Loaded moneyy: "+mny);
+		float money=dataLoader.getStoredMoney(currentFraction);
+		if(money!=-1)
+			currentMoney=money;
+		Debug.Log("Loaded moneyy: "+money);
 		//Points:
-		int pts=dataLoader.getStoredPoints(currentFraction);
-		if(pts!=-1)
-			totalPoints=pts;
-		Debug.Log("Loaded points "+pts);
+		int points=dataLoader.getStoredPoints(currentFraction);
+		if(points!=-1)
+			totalPoints=points;
+		Debug.Log("Loaded points "+points);
 		loadLocations(BelongTo.ALIES);
 		loadLocations(BelongTo.AXIS);
 		
@@ -561,16 +561,16 @@ public class GameManagerScript : MonoBehaviour {
 	
 	public void storeWeaponsData()
 	{
-		GameObject[] pr=getWeaponShopDataForCurrentFraciton();
+		GameObject[] weaponObjects=getWeaponShopDataForCurrentFraciton();
 		
-		ArrayList arr=new ArrayList();
+		ArrayList weapons=new ArrayList();
 		
-		for(int i=0; i<pr.Length; i++)
+		for(int i=0; i<weaponObjects.Length; i++)
 		{
-			arr.Add(pr[i].GetComponent<WeaponShopData>());
+			weapons.Add(weaponObjects[i].GetComponent<WeaponShopData>());
 		}
 		
-		dataLoader.persistWeaponData(arr, currentFraction);
+		dataLoader.persistWeaponData(weapons, currentFraction);
 	}
 	
 	public void decreaseMoney(float value)
@@ -673,12 +673,12 @@ public class GameManagerScript : MonoBehaviour {
 	
 	public WeaponShopData getWeaponById(int id)
 	{
-		GameObject[] tabb=getWeaponShopDataForCurrentFraciton();
-		for(int i=0; i<tabb.Length; i++)
+		GameObject[] weaponObjects=getWeaponShopDataForCurrentFraciton();
+		for(int i=0; i<weaponObjects.Length; i++)
 		{
-			WeaponShopData ssh=tabb[i].GetComponent<WeaponShopData>();
-			if(ssh.id==id)
-				return ssh;
+			WeaponShopData weapon=weaponObjects[i].GetComponent<WeaponShopData>();
+			if(weapon.id==id)
+				return weapon;
 		}
 		
 		return null;
@@ -687,13 +687,13 @@ public class GameManagerScript : MonoBehaviour {
 	
 	public void setCurrentWeaponById(int id)
 	{
-		GameObject[] tabb=getWeaponShopDataForCurrentFraciton();
-		for(int i=0; i<tabb.Length; i++)
+		GameObject[] weaponObjects=getWeaponShopDataForCurrentFraciton();
+		for(int i=0; i<weaponObjects.Length; i++)
 		{
-			WeaponShopData ssh=tabb[i].GetComponent<WeaponShopData>();
-			if(ssh.id==id)
+			WeaponShopData weapon=weaponObjects[i].GetComponent<WeaponShopData>();
+			if(weapon.id==id)
 			{
-				currentWeapon=ssh;
+				currentWeapon=weapon;
 				return;
 			}
 		}
@@ -756,12 +756,12 @@ public class GameManagerScript : MonoBehaviour {
 		GameObject[] all=getWeaponShopDataForCurrentFraciton();
 		for(int i=0; i<all.Length; i++)
 		{
-			WeaponShopData res=all[i].GetComponent<WeaponShopData>();
-			if(res.getOwnedNumber()>0 || res.getOwnedNumber()==-1)
+			WeaponShopData weapon=all[i].GetComponent<WeaponShopData>();
+			if(weapon.getOwnedNumber()>0 || weapon.getOwnedNumber()==-1)
 			{
-				if(res.heal==0)
+				if(weapon.heal==0)
 				{
-					currentWeapon=res;
+					currentWeapon=weapon;
 					return true;
 				}
 			}
@@ -819,8 +819,8 @@ public class GameManagerScript : MonoBehaviour {
 		
 		for(int i=0; i<shooters.Length; i++)
 		{
-			Shooter ssh=shooters[i].GetComponent<Shooter>();
-			if(ssh.id==id)
+			Shooter shooter=shooters[i].GetComponent<Shooter>();
+			if(shooter.id==id)
 				return shooters[i];
 		}
 		
@@ -875,11 +875,11 @@ public class GameManagerScript : MonoBehaviour {
 	{
 		//Previous state restoration
 		dataLoader.loadLevelsData(fraction);
-		ArrayList res=dataLoader.getPassedLevels(fraction);
+		ArrayList passedLevels=dataLoader.getPassedLevels(fraction);
 		
-		if(res.Count==0)
+		if(passedLevels.Count==0)
 		{//Init for level 1
-			dataLoader.setMedalsForLevel(0, fraction, getOpositeFraction(fraction), 0, false);
+			dataLoader.setMedalsForLevel(0, fraction, getOppositeFraction(fraction), 0, false);
 		}
 	}
 	
@@ -908,20 +908,20 @@ public class GameManagerScript : MonoBehaviour {
 		return prisonersFreeImage[(int)getCurrentFraction()];
 	}
 
-	protected void renderLabelWithShadow(float x, float y,float width, float height, string textTorender)
+	protected void renderLabelWithShadow(float x, float y,float width, float height, string textToRender)
 	{
-		float scale=3;
-		float scaley=3;
+		float shadowXDelta=3;
+		float shadowYDelta=3;
 		
 		GUI.contentColor=new Color(0,0,0,0.9f);
-		GUI.Label(new Rect(x+scale,y+scaley,width,height), textTorender);
+		GUI.Label(new Rect(x+shadowXDelta,y+shadowYDelta,width,height), textToRender);
 		GUI.contentColor=new Color(1,1,1,1f);
-		GUI.Label(new Rect(x,y,width,height), textTorender);
+		GUI.Label(new Rect(x,y,width,height), textToRender);
 	}
 	
-	protected void setBelongToForBattle(int id, BelongTo bb, int medals, bool persist)
+	protected void setBelongToForBattle(int id, BelongTo belongTo, int medals, bool persist)
 	{
-		dataLoader.setMedalsForLevel(id, currentFraction, bb, medals, persist);
+		dataLoader.setMedalsForLevel(id, currentFraction, belongTo, medals, persist);
 	}
 	
 	public int getPrevBattleId()
@@ -929,9 +929,9 @@ public class GameManagerScript : MonoBehaviour {
 		return prevBattleId;
 	}
 	
-	public void setPrevBattleId(int idd)
+	public void setPrevBattleId(int battleId)
 	{
-		prevBattleId=idd;
+		prevBattleId=battleId;
 	}
 	
 	public void setLevelCompleted(int id, int medals)
@@ -939,39 +939,37 @@ public class GameManagerScript : MonoBehaviour {
 		Debug.Log("Set level completed called");
 		if(id+1<getLevelNumberForCurrentFraction() && getBelongToForBattle(id+1)==BelongTo.NOT_ACTIVE)
 		{
-			setBelongToForBattle(id+1, getOpositeFraction(currentFraction), 0, false);
+			setBelongToForBattle(id+1, getOppositeFraction(currentFraction), 0, false);
 		}
 		Debug.Log("Persisitng medals "+id+" "+medals);
 		setBelongToForBattle(id, currentFraction , medals, true);
 	}
 	
-	private BelongTo getOpositeFraction(BelongTo fr)
+	private BelongTo getOppositeFraction(BelongTo fr)
 	{
-		if(((int)fr)==0)
+		if(fr==BelongTo.AXIS)
 			return BelongTo.ALIES;
 		return BelongTo.AXIS;
 	}
 	
 	public BelongTo getBelongToForBattle(int id)
 	{
-		BelongTo res=BelongTo.NOT_ACTIVE;
-		LevelState stt=dataLoader.getLevelState(id, currentFraction);
-		if(stt!=null)
+		LevelState state=dataLoader.getLevelState(id, currentFraction);
+		if(state!=null)
 		{
-			return stt.getBelongTo();
+			return state.getBelongTo();
 		}
-		return res;
+		return BelongTo.NOT_ACTIVE;
 	}
 	
 	public int getMedalsToForBattle(int id)
 	{
-		int res=0;
-		LevelState stt=dataLoader.getLevelState(id, currentFraction);
-		if(stt!=null)
+		LevelState state=dataLoader.getLevelState(id, currentFraction);
+		if(state!=null)
 		{
-			return stt.getMedals();
+			return state.getMedals();
 		}
-		return res;
+		return 0;
 	}
 	
 	

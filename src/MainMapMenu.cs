@@ -56,20 +56,20 @@ public class MainMapMenu : GUIComplexScreen {
 		if(currentCountryId!=-1){
 			MapCountry c=getMapCountryById (currentCountryId);
 			if(c!=null){
-				int maxBattleid=c.getMaxBattleId ();
+				int maxBattleId=c.getMaxBattleId ();
 				int nextCountryId=c.id+1;
-				bool showCurrentCountry=false;
+				bool stayInOverview=false;
 				if(gameManager.isCountryActive (nextCountryId)){
 					if(battleId==-1){
-						showCurrentCountry=true;
+						stayInOverview=true;
 					}else{
-						if(maxBattleid==battleId){
-							showCurrentCountry=true;
+						if(maxBattleId==battleId){
+							stayInOverview=true;
 						}
 					}
 				}
 				
-				if(!showCurrentCountry){
+				if(!stayInOverview){
 					showCountry (c);
 					// Clears the onMessHidden callback that initMessage registered inside
 					// showCountry, so hiding the first message does not also bring up the country
@@ -237,8 +237,8 @@ public class MainMapMenu : GUIComplexScreen {
 					// hence parent.parent.
 					GameObject go=hitInfo.transform.parent.parent.gameObject;
 					Debug.Log (hitInfo.transform.gameObject);
-					MapBattle mc=go.GetComponent<MapBattle>();
-					int index=gameManager.getGameLevelIndex (mc.battleId);
+					MapBattle battle=go.GetComponent<MapBattle>();
+					int index=gameManager.getGameLevelIndex (battle.battleId);
 					loadLevel (index);
 				}
 			}

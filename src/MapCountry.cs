@@ -24,7 +24,7 @@ public class MapCountry : MonoBehaviour {
 	private float lastBlinkTime;
 	private float blinkSpeed=5.0f;
 	private Color blinkColor=new Color(1,1,1,1);
-	private Color prefDestColor;
+	private Color prevDestColor;
 	protected bool active=true;
 	private float currentLerpSpeed;
 	private float changeSpeed=3.0f;
@@ -88,13 +88,12 @@ public class MapCountry : MonoBehaviour {
 		}
 		
 		//counting:
-		float fraq=battlesObject.Length==0?0:(float)activeBattlesCount/(float)battlesObject.Length;
+		float share=battlesObject.Length==0?0:(float)activeBattlesCount/battlesObject.Length;
 		
 		Color fractionColor=gameManager.getCurrentFractionColor ();
 		Color oppositeColor=gameManager.getOpossiteColor();
 		
-		Color newColor=Color.Lerp(oppositeColor,fractionColor,fraq);
-		return newColor;
+		return Color.Lerp(oppositeColor,fractionColor,share);
 	}
 
 	// Update is called once per frame
@@ -106,13 +105,13 @@ public class MapCountry : MonoBehaviour {
 			// whose next country is inactive, once per lastActiveTimeout seconds. The current
 			// target is saved before the color aims at white.
 			lastBlinkTime=Time.time;
-			prefDestColor=destColor;
+			prevDestColor=destColor;
 			destColor=Color.white;
 		}
 		// When the green channel comes within 0.1 of 1, the saved target is restored, which ends
 		// the blink.
 		if(Mathf.Abs(gameObject.renderer.material.color.g-1)<0.1f){
-			destColor=prefDestColor;
+			destColor=prevDestColor;
 		}
 		
 		gameObject.renderer.material.color=Color.Lerp(gameObject.renderer.material.color,destColor,Time.deltaTime*changeSpeed);

@@ -66,10 +66,10 @@ public class LevelState
         if (elements.Length == 3)
         {
             int id = int.Parse(elements[0]);
-            BelongTo bTo = (BelongTo)int.Parse(elements[1]);
+            BelongTo belongTo = (BelongTo)int.Parse(elements[1]);
             int medals = int.Parse(elements[2]);
 
-            return new LevelState(id, bTo, medals);
+            return new LevelState(id, belongTo, medals);
         }
 
         return null;
@@ -90,9 +90,9 @@ public class LevelState
         medals = meds;
     }
 
-    public void setBelongTo(BelongTo fracit)
+    public void setBelongTo(BelongTo fraction)
     {
-        belongTo = fracit;
+        belongTo = fraction;
     }
 
     public string toString()
@@ -192,10 +192,10 @@ public class PersistentDataLoader
             string[] weaponsArray = weapString.Split(separator);
             for (int i = 0; i < weaponsArray.Length; i++)
             {
-                WeaponState stt = WeaponState.parse(weaponsArray[i]);
-                if (stt != null)
+                WeaponState state = WeaponState.parse(weaponsArray[i]);
+                if (state != null)
                 {
-                    data.Add(stt);
+                    data.Add(state);
                 }
             }
         }
