@@ -100,12 +100,12 @@ public class GameEngine : MonoBehaviour
 
 	public void liberatePrisoners() {
 		GameObject dynObj = getDynamicLevelObject();
-		BelongTo f = gameManager.getCurrentFraction();
-		RaldaraEnemy[] lst = dynObj.GetComponentsInChildren<RaldaraEnemy>();
-		foreach (RaldaraEnemy en in lst)
+		BelongTo currentFraction = gameManager.getCurrentFraction();
+		RaldaraEnemy[] enemies = dynObj.GetComponentsInChildren<RaldaraEnemy>();
+		foreach (RaldaraEnemy enemy in enemies)
 		{
-			if(en.fraction == f) {
-				GameObject.Destroy(en.gameObject);
+			if(enemy.fraction == currentFraction) {
+				GameObject.Destroy(enemy.gameObject);
 			}		
 		}
 	}

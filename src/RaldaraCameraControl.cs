@@ -227,7 +227,7 @@ public class RaldaraCameraControl : GUIComplexScreen
         initialCameraPosition = transform.position;
         transform.position += showTargetApproachModifier;
         initTopControls();
-        messageTopMargin = ((float)topOptionsRenderer.getHeight())/Screen.height;
+        messageTopMargin = topOptionsRenderer.getHeight()/Screen.height;
         initOptions();
         float killedInfoW = 0.27f;
         float killedInfoH = 0.382f * killedInfoW * Screen.width / Screen.height;
@@ -264,9 +264,9 @@ public class RaldaraCameraControl : GUIComplexScreen
         StartCoroutine( hidePrisoners(3f));
     }
 
-    private IEnumerator hidePrisoners(float tt)
+    private IEnumerator hidePrisoners(float delay)
     {
-        yield return new WaitForSeconds(tt);
+        yield return new WaitForSeconds(delay);
         prisonersFreeImage.hide(ShowDirection.STAY, true);
     }
 
@@ -529,13 +529,13 @@ public class RaldaraCameraControl : GUIComplexScreen
         showPrisonersImage();
     }
 
-    private void showHint(string hint, float time, bool fs)
+    private void showHint(string hint, float time, bool fullScreen)
     {
         if (activeMessage != null && guiObjects.Contains(activeMessage))
         {
             guiObjects.Remove(activeMessage);
         }
-        activeMessage = new SlideMessage(new Vector2(0f, messageTopMargin), 0.35f, 0.22f, hint, controlsSkin, fs);
+        activeMessage = new SlideMessage(new Vector2(0f, messageTopMargin), 0.35f, 0.22f, hint, controlsSkin, fullScreen);
         activeMessage.showTimeouted(time, ShowDirection.RIGHT, ShowDirection.LEFT, this);
         addRendererIfNeeded(activeMessage);
     }
@@ -656,14 +656,14 @@ public class RaldaraCameraControl : GUIComplexScreen
      */
     public void updateRigidbodies()
     {
-        object[] x = FindSceneObjectsOfType(typeof(GameObject));
+        object[] sceneObjects = FindSceneObjectsOfType(typeof(GameObject));
         allRigidbodies = new ArrayList();
-        foreach (object o in x)
+        foreach (object item in sceneObjects)
         {
-            GameObject g = (GameObject)o;
-            if (g != null && g.rigidbody != null)
+            GameObject sceneObject = (GameObject)item;
+            if (sceneObject != null && sceneObject.rigidbody != null)
             {	
-                allRigidbodies.Add(g.rigidbody);
+                allRigidbodies.Add(sceneObject.rigidbody);
             }
         }    	
     }
@@ -721,12 +721,12 @@ public class RaldaraCameraControl : GUIComplexScreen
         return firstX;
     }
 
-    protected void updateRemainingShots(int rsh)
+    protected void updateRemainingShots(int remainingShots)
     {
-        gameEngine.updateRemainingThrows(rsh);
+        gameEngine.updateRemainingThrows(remainingShots);
         if (remainingThrowsRender != null)
         {
-            remainingThrowsRender.updateFactor(rsh);
+            remainingThrowsRender.updateFactor(remainingShots);
         }
     }
 
@@ -940,7 +940,7 @@ public class RaldaraCameraControl : GUIComplexScreen
         yield return new WaitForSeconds(timeout);
         ShowReason rs = gameEngine.isLevelLost();
         int medals = 0;
-        float tt = Time.time - startTime;
+        float elapsedTime = Time.time - startTime;
         if (rs == ShowReason.IN_GAME)
         {
             if (audio != null && gameManager.shouldPlaySound())
@@ -950,7 +950,7 @@ public class RaldaraCameraControl : GUIComplexScreen
             }
             rs = ShowReason.WON;
             Debug.Log("Number of  shots: "+shotsNumber);
-            int points = gameEngine.getPointsNumber(shotsNumber, tt);
+            int points = gameEngine.getPointsNumber(shotsNumber, elapsedTime);
             gameManager.increaseMoney(points);
             gameManager.increasePoints(points);
             gameManager.persistPoints();
@@ -960,7 +960,7 @@ public class RaldaraCameraControl : GUIComplexScreen
             gameManager.setLevelCompleted(levelId, medals);
             startTime = Time.time;		
         }
-        displayEndScreen (rs, medals, (int)gameManager.getTotalPoints() - startScore, tt);	
+        displayEndScreen (rs, medals, (int)gameManager.getTotalPoints() - startScore, elapsedTime);	
     }
 	
     /**
@@ -1023,8 +1023,7 @@ public class RaldaraCameraControl : GUIComplexScreen
             {
                 if (throwControl[i] != null)//throw control which handles player message may be nill as well
                 {
-                    InputState iSt =  throwControl[i].handleInput();
-                    onInputHandled(iSt);
+                    onInputHandled(throwControl[i].handleInput());
                 }
             }
         }
@@ -1327,9 +1326,9 @@ public class RaldaraCameraControl : GUIComplexScreen
     /**
      * make the camera to follow the given weapon
 	 */ 
-    public void followObject(GameObject obj)
+    public void followObject(GameObject weapon)
     {
-        followedWeapon = obj.transform;
+        followedWeapon = weapon.transform;
         currentState = CameraState.FOLLOW_WEAPON;
     }
 	
@@ -1340,13 +1339,13 @@ public class RaldaraCameraControl : GUIComplexScreen
      * 
      * used in subclasses
 	 */
-    protected void renderLabelWithShadow(float x, float y, float width, float height, string textTorender)
+    protected void renderLabelWithShadow(float x, float y, float width, float height, string textToRender)
     {
         float shadowXDelta = 3f;
         float shadowYDelta = 3f;
         GUI.contentColor = new Color(0f, 0f, 0f, 0.9f);
-        GUI.Label(new Rect(x + shadowXDelta, y + shadowYDelta, width, height), textTorender);
+        GUI.Label(new Rect(x + shadowXDelta, y + shadowYDelta, width, height), textToRender);
         GUI.contentColor = new Color(1f, 1f, 1f, 1f);
-        GUI.Label(new Rect(x, y, width, height), textTorender);
+        GUI.Label(new Rect(x, y, width, height), textToRender);
     }
 }

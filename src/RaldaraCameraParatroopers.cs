@@ -166,16 +166,16 @@ public class RaldaraCameraParatroopers : RaldaraCameraControl
 		}
 		endLevelRenderer = gameManager.getEndLevelOptionsRenderer();
 		
-		LevelEndedRenderer levelEndedControll = endLevelRenderer.GetComponent<LevelEndedRenderer>();
+		LevelEndedRenderer levelEndedControl = endLevelRenderer.GetComponent<LevelEndedRenderer>();
 		
-		// An end mode whose value is 0 shows the passed score; every other mode shows the kill
+		// The CAMPAIGN end mode shows the passed score; every other mode shows the kill
 		// count.
-		int currentScore = (int)levelEndMode == 0 ? score : gameEngine.getKilledEnemiesNumber();
+		int currentScore = levelEndMode == EndLevelMode.CAMPAIGN ? score : gameEngine.getKilledEnemiesNumber();
 		
-		levelEndedControll.initControls(reason, medals, levelTitle, currentScore, time, getLevelType(), 0, string.Empty, string.Empty);
+		levelEndedControl.initControls(reason, medals, levelTitle, currentScore, time, getLevelType(), 0, string.Empty, string.Empty);
 		
 		// Records are stored only outside the CAMPAIGN end mode.
-		if ((int)levelEndMode != (int)EndLevelMode.CAMPAIGN)
+		if (levelEndMode != EndLevelMode.CAMPAIGN)
 		{
 			storeRecord(reason, medals, currentScore, time);
 		}
@@ -223,7 +223,7 @@ public class RaldaraCameraParatroopers : RaldaraCameraControl
 	{
 		// The CAMPAIGN end mode keeps the base options menu; other modes get a menu with restart,
 		// return to menu and back to game.
-		if ((int)levelEndMode == (int)EndLevelMode.CAMPAIGN)
+		if (levelEndMode == EndLevelMode.CAMPAIGN)
 		{
 			base.initOptions();
 		}

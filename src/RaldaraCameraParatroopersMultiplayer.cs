@@ -123,9 +123,9 @@ public class RaldaraCameraParatroopersMultiplayer : RaldaraCameraParatroopers
 		return gameManager.formatTimeString(currentTime);
 	}
 	
-	protected string getPlayerInfo (int i)
+	protected string getPlayerInfo (int playerIndex)
 	{
-		return string.Empty + multiplayerEngine.getKilledNumber(i);
+		return string.Empty + multiplayerEngine.getKilledNumber(playerIndex);
 	}
 	
 	protected override void initOptions()
@@ -169,7 +169,7 @@ public class RaldaraCameraParatroopersMultiplayer : RaldaraCameraParatroopers
 		currentAliedTimeout = aliedDefaultTimeout;
 		shouldProduceParatroopers = true;
 		// With the last time at 0, the first enemy drops as soon as Time.time passes 7 s.
-		lastProductionTime = (float) 0;
+		lastProductionTime = 0f;
 		// Allied drops start half a timeout in: at Time.time 20 this gives 16.5, so the first
 		// allied drop comes after 23.5.
 		lastAliedProductionTime = Time.time - currentAliedTimeout / 2;
@@ -212,11 +212,11 @@ public class RaldaraCameraParatroopersMultiplayer : RaldaraCameraParatroopers
 		}
 		endLevelRenderer = gameManager.getEndLevelOptionsRenderer();
 		
-		LevelEndedRenderer levelEndedControll = endLevelRenderer.GetComponent<LevelEndedRenderer>();
+		LevelEndedRenderer levelEndedControl = endLevelRenderer.GetComponent<LevelEndedRenderer>();
 		
 		// Player 1's kills go in the score slot and player 2's in the extra slot, together with
 		// both names.
-		levelEndedControll.initControls(reason, medals, levelTitle, multiplayerEngine.getKilledNumber(0), time, getLevelType(), multiplayerEngine.getKilledNumber(1), player1Name, player2Name);
+		levelEndedControl.initControls(reason, medals, levelTitle, multiplayerEngine.getKilledNumber(0), time, getLevelType(), multiplayerEngine.getKilledNumber(1), player1Name, player2Name);
 		
 		if (!topOptionsRenderer.isHidden())
 		{
