@@ -143,7 +143,7 @@ public class BarracksRenderer : GUIComplexScreen {
 	 */
 	private void initPossibleWeaponsData() {
 		weaponsData = new ArrayList();
-		GameObject[] weaponObjects = gameManager.getWeaponShopDataForCurrentFraciton();
+		GameObject[] weaponObjects = gameManager.getWeaponShopDataForCurrentFraction();
 		for (int i = 0; i < weaponObjects.Length; i++) {
 			weaponsData.Add(weaponObjects[i].GetComponent<WeaponShopData>());
 		}
@@ -728,7 +728,7 @@ public class BarracksRenderer : GUIComplexScreen {
 	
 	void Update() {
 		animateGUIObjects();
-		checkclickablePressed();
+		checkClickablePressed();
 		if (currentAlpha < 1.0f && inited && !isShown) {
 			currentAlpha += Time.deltaTime * fadeSpeed;
 		} else if (currentAlpha > 0.0f && !inited && !isShown) {

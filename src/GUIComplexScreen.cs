@@ -30,7 +30,7 @@ public abstract class GUIComplexScreen : MonoBehaviour {
         clickableObjects.Add(control);
     }
 
-    protected bool checkclickablePressed() {
+    protected bool checkClickablePressed() {
         if (Input.GetMouseButtonDown(0) && clickableObjects != null) {
             float ypos = Screen.height - Input.mousePosition.y;
             for (int i = 0; i < clickableObjects.Count; i++) {
@@ -44,12 +44,12 @@ public abstract class GUIComplexScreen : MonoBehaviour {
         return false;
     }
 
-    protected float getScalledSize(float originalSize, float scale) {
+    protected float getScaledSize(float originalSize, float scale) {
         return originalSize * scale;
     }
 
     protected float getCenterScaledPosForObject(float width, float sc) {
-        float scaledWidth = getScalledSize(width, sc);
+        float scaledWidth = getScaledSize(width, sc);
         return Screen.width / 2.0f - scaledWidth / 2.0f;
     }
 

@@ -67,8 +67,8 @@ public class GameEngine : MonoBehaviour
 		startLevelObjects = GameObject.FindGameObjectWithTag("SceneDynamicObjects");
 		startPosForDynamicObjects = startLevelObjects.transform.position;
 		startRotForDynamicObjects = startLevelObjects.transform.rotation;
-		oppositeFraction = gameManager.getOpoositeFraction();
-		gameManager.cacheIntersitialIfNeeded();
+		oppositeFraction = gameManager.getOppositeFraction();
+		gameManager.cacheInterstitialIfNeeded();
 	}
 
 	public int getMedalsNumber(int shootsMade) {
@@ -125,7 +125,7 @@ public class GameEngine : MonoBehaviour
 		killedEnemies[(int)fraction]++;
         Debug.Log("Points: " + points);
 		//If enemy killed was opposite fraction -> increase points
-		if(fraction == gameManager.getOpoositeFraction()){
+		if(fraction == gameManager.getOppositeFraction()){
             Debug.Log(" increasing Points");
 			gameManager.increasePoints(points);
 		}
@@ -153,7 +153,7 @@ public class GameEngine : MonoBehaviour
 			GameObject.Destroy(dynObj);
 		}
 	}
-	public void createLevelObjcts() {
+	public void createLevelObjects() {
 		if(levelDynamicObjects !=null) {
 			startLevelObjects = GameObject.Instantiate(levelDynamicObjects,startPosForDynamicObjects, startRotForDynamicObjects) as GameObject;
 		}
@@ -161,7 +161,7 @@ public class GameEngine : MonoBehaviour
 
 	public virtual void restartLevel() {	
 		destroyLevelObjects();
-		createLevelObjcts();
+		createLevelObjects();
 		killedEnemies[0] = 0; killedEnemies[1] = 0;
 		remainingThrows = allowedThrows;
 	}

@@ -23,8 +23,8 @@ public class GameEngineParatroopers : GameEngine
 	void Start() {
 		base.Start();
 		gameManager = (GameObject.Find("GameManager").GetComponent("GameManagerScript")) as GameManagerScript;
-        oppositeFraction = gameManager.getOpoositeFraction();
-		gameManager.cacheIntersitialIfNeeded();
+        oppositeFraction = gameManager.getOppositeFraction();
+		gameManager.cacheInterstitialIfNeeded();
 	}
 
 	#endregion
@@ -41,7 +41,7 @@ public class GameEngineParatroopers : GameEngine
 	}
 
 	public int getCurrentFailedNumber () {
-		return gameManager!=null? currentFailedNumber[(int)(gameManager.getOpoositeFraction())] : 0;
+		return gameManager!=null? currentFailedNumber[(int)(gameManager.getOppositeFraction())] : 0;
 	}
 
 	#endregion

@@ -262,7 +262,7 @@ public class GameManagerScript : MonoBehaviour {
 		}
 	}
 	
-	public void cacheIntersitialIfNeeded()
+	public void cacheInterstitialIfNeeded()
 	{
 		if(hasIntersistialAdvert)
 		{
@@ -561,7 +561,7 @@ public class GameManagerScript : MonoBehaviour {
 	
 	public void storeWeaponsData()
 	{
-		GameObject[] weaponObjects=getWeaponShopDataForCurrentFraciton();
+		GameObject[] weaponObjects=getWeaponShopDataForCurrentFraction();
 		
 		ArrayList weapons=new ArrayList();
 		
@@ -602,7 +602,7 @@ public class GameManagerScript : MonoBehaviour {
 		
 	}
 	
-	public GameObject[] getWeaponShopDataForCurrentFraciton()
+	public GameObject[] getWeaponShopDataForCurrentFraction()
 	{
 		if(weaponsArrays==null)
 		{
@@ -673,7 +673,7 @@ public class GameManagerScript : MonoBehaviour {
 	
 	public WeaponShopData getWeaponById(int id)
 	{
-		GameObject[] weaponObjects=getWeaponShopDataForCurrentFraciton();
+		GameObject[] weaponObjects=getWeaponShopDataForCurrentFraction();
 		for(int i=0; i<weaponObjects.Length; i++)
 		{
 			WeaponShopData weapon=weaponObjects[i].GetComponent<WeaponShopData>();
@@ -687,7 +687,7 @@ public class GameManagerScript : MonoBehaviour {
 	
 	public void setCurrentWeaponById(int id)
 	{
-		GameObject[] weaponObjects=getWeaponShopDataForCurrentFraciton();
+		GameObject[] weaponObjects=getWeaponShopDataForCurrentFraction();
 		for(int i=0; i<weaponObjects.Length; i++)
 		{
 			WeaponShopData weapon=weaponObjects[i].GetComponent<WeaponShopData>();
@@ -709,7 +709,7 @@ public class GameManagerScript : MonoBehaviour {
 		return (currentFraction);
 	}
 	
-	public BelongTo getOpoositeFraction()
+	public BelongTo getOppositeFraction()
 	{
 		return (BelongTo)(((int)currentFraction+1)%2);
 	}
@@ -722,7 +722,7 @@ public class GameManagerScript : MonoBehaviour {
 	protected void setCurrentWeaponForCurrentFraction(int index)
 	{
 		GameObject[] tab=null;
-		tab=getWeaponShopDataForCurrentFraciton();
+		tab=getWeaponShopDataForCurrentFraction();
 		
 		currentWeapon=tab[index].GetComponent<WeaponShopData>();
 		
@@ -732,7 +732,7 @@ public class GameManagerScript : MonoBehaviour {
 	protected void loadWeaponsForFraction(BelongTo fraction)
 	{
 		GameObject[] tab=null;
-		tab=getWeaponShopDataForCurrentFraciton();
+		tab=getWeaponShopDataForCurrentFraction();
 		
 		ArrayList storedData=dataLoader.getWeaponsDataForFraction(fraction);
 		
@@ -753,7 +753,7 @@ public class GameManagerScript : MonoBehaviour {
 	
 	public bool setNextAvailableWeapon()
 	{
-		GameObject[] all=getWeaponShopDataForCurrentFraciton();
+		GameObject[] all=getWeaponShopDataForCurrentFraction();
 		for(int i=0; i<all.Length; i++)
 		{
 			WeaponShopData weapon=all[i].GetComponent<WeaponShopData>();
@@ -772,7 +772,7 @@ public class GameManagerScript : MonoBehaviour {
 	
 	public bool decreaseWeaponById(int id, int val)
 	{
-		GameObject[] all=getWeaponShopDataForCurrentFraciton();
+		GameObject[] all=getWeaponShopDataForCurrentFraction();
 		for(int i=0; i<all.Length; i++)
 		{
 			WeaponShopData weapon=all[i].GetComponent<WeaponShopData>();
@@ -828,7 +828,7 @@ public class GameManagerScript : MonoBehaviour {
 
 	}
 	
-	public Color getOpossiteColor()
+	public Color getOppositeColor()
 	{
 		return colors[((int)currentFraction+1)%2];
 	}
@@ -979,7 +979,7 @@ public class GameManagerScript : MonoBehaviour {
 	}
 	
 	
-	public int getCompletness(BelongTo fraction)
+	public int getCompleteness(BelongTo fraction)
 	{
 		return (int)(100f*((float)dataLoader.getPassedLevelsNumberForFraction(fraction)/getLevelNumberForFraction(fraction)));
 	}

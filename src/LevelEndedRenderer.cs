@@ -621,7 +621,7 @@ public class LevelEndedRenderer : GUIComplexScreen {
 	/// </summary>
 	void Update(){
 		animateGUIObjects();
-		checkclickablePressed();
+		checkClickablePressed();
 		if(currentAlpha < 1f && inited && !isShown){
 			currentAlpha += Time.deltaTime*fadeSpeed;
 		}else if(currentAlpha > 0f && !inited && !isShown){

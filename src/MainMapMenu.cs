@@ -180,7 +180,7 @@ public class MainMapMenu : GUIComplexScreen {
 		
 		// A click taken by the top bar stops here so it does not also hit a country or flag behind
 		// it.
-		if(checkclickablePressed ()){
+		if(checkClickablePressed ()){
 			return;
 		}
 		

@@ -159,7 +159,7 @@ public class MainMenu : GUIComplexScreen {
         StartCoroutine(showFBButton());
 
         showAdvert();
-        gameManager.cacheIntersitialIfNeeded();
+        gameManager.cacheInterstitialIfNeeded();
     }
 
     protected void showAdvert() {
@@ -255,16 +255,16 @@ public class MainMenu : GUIComplexScreen {
         float posMargin = 0.9f;
         float width = twoButtonsWidth;
         Vector2 pos = new Vector2(firstColumnPosition.x, (topAliesLogo.getPosition().y + posMargin * topAliesLogo.getHeight()) / Screen.height );
-        completedAlied = new SlideMessage(pos, width, height, "COMPLETED " + gameManager.getCompletness(BelongTo.ALIES) + "%" ,completedLabelsSkin,false);
+        completedAlied = new SlideMessage(pos, width, height, "COMPLETED " + gameManager.getCompleteness(BelongTo.ALIES) + "%" ,completedLabelsSkin,false);
         addRendererIfNeeded(completedAlied);
         pos = new Vector2(secondColumnPosition.x, (topAliesLogo.getPosition().y + posMargin * topAliesLogo.getHeight()) / Screen.height);
-        completedAxis = new SlideMessage(pos, width, height, "COMPLETED " + gameManager.getCompletness(BelongTo.AXIS) + "%",completedLabelsSkin,false);
+        completedAxis = new SlideMessage(pos, width, height, "COMPLETED " + gameManager.getCompleteness(BelongTo.AXIS) + "%",completedLabelsSkin,false);
         addRendererIfNeeded(completedAxis);
     }
 
     private void initFractionLogos(float scale) {
-        float alliedLogoWidth = getScalledSize(aliedLogo.width, scale);
-        float axisLogoWidth = getScalledSize(axisLogo.width, scale);
+        float alliedLogoWidth = getScaledSize(aliedLogo.width, scale);
+        float axisLogoWidth = getScaledSize(axisLogo.width, scale);
         float logosGap = logosFractionMargin * Screen.width;
         float width = alliedLogoWidth + axisLogoWidth + logosGap;
         float x = (Screen.width - width) / 2.0f;
@@ -455,7 +455,7 @@ public class MainMenu : GUIComplexScreen {
             Application.Quit();
         }
         animateGUIObjects();
-        checkclickablePressed();
+        checkClickablePressed();
     }
 
     private void OnGUI() {

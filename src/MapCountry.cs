@@ -91,7 +91,7 @@ public class MapCountry : MonoBehaviour {
 		float share=battlesObject.Length==0?0:(float)activeBattlesCount/battlesObject.Length;
 		
 		Color fractionColor=gameManager.getCurrentFractionColor ();
-		Color oppositeColor=gameManager.getOpossiteColor();
+		Color oppositeColor=gameManager.getOppositeColor();
 		
 		return Color.Lerp(oppositeColor,fractionColor,share);
 	}

@@ -249,7 +249,7 @@ public class RaldaraCameraControl : GUIComplexScreen
         float bScale = Screen.width/960f;
 	
         Texture bTxt = gameManager.getPrisonersImage();
-        float bH = getScalledSize(bTxt.height, bScale);
+        float bH = getScaledSize(bTxt.height, bScale);
         float bY = Screen.height/2f - bH/2f;
 	
         float bX = getCenterScaledPosForImage(bTxt, bScale);
@@ -1272,7 +1272,7 @@ public class RaldaraCameraControl : GUIComplexScreen
         {
             killedInfo.updateContent(getCurrentMessage());
         }
-        return checkclickablePressed(); 
+        return checkClickablePressed(); 
     }
 
     /**

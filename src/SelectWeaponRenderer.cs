@@ -90,7 +90,7 @@ public class SelectWeaponRenderer : GUIComplexScreen
     private void initPossibleWeaponsData()
     {
         weaponsData = new ArrayList();
-        GameObject[] possibleWeaponData = gameManager.getWeaponShopDataForCurrentFraciton();
+        GameObject[] possibleWeaponData = gameManager.getWeaponShopDataForCurrentFraction();
         
         for(int i = 0; i < possibleWeaponData.Length; i++)
         {
@@ -539,7 +539,7 @@ public class SelectWeaponRenderer : GUIComplexScreen
     void Update()
     {
         animateGUIObjects();
-        checkclickablePressed();
+        checkClickablePressed();
 
         if (currentAlpha < 1.0f && inited && !isShown)
         {

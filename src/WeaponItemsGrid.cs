@@ -34,7 +34,7 @@ public class WeaponItemsGrid : ClickableImagesGrid
 
     public void deselectButton(int index)
     {
-        ((WeaponShopItem)buttons[index]).disactivate();
+        ((WeaponShopItem)buttons[index]).deactivate();
     }
 
     public void selectButton(int index)

@@ -160,7 +160,7 @@ public class WeaponShopItem : ClickableImage
         }
     }
 
-    public void disactivate()
+    public void deactivate()
     {
         currentState = ToggleState.NORMAL;
         setImageToState();

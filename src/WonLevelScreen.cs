@@ -88,7 +88,7 @@ public class WonLevelScreen : GUIComplexScreen
 	void Update ()
 	{
 		animateGUIObjects();
-		checkclickablePressed();
+		checkClickablePressed();
 	}
 
 	void OnGUI()

@@ -18,7 +18,7 @@ public class AdsAndLeaderboardsTest : Game {
 		Host.Wait(2);
 		Assert.Single(Printed("MoPub: banner"));
 		for (int level = 0; level < 14; level++) {
-			Manager.cacheIntersitialIfNeeded();
+			Manager.cacheInterstitialIfNeeded();
 			Manager.showAdvertIfNeeded();
 		}
 		string[] shown = Printed(" shown");
@@ -35,7 +35,7 @@ public class AdsAndLeaderboardsTest : Game {
 		StartGame();
 		Assert.Empty(Printed("RevMob"));
 		Manager.hasIntersistialAdvert = true;
-		Manager.cacheIntersitialIfNeeded();
+		Manager.cacheInterstitialIfNeeded();
 		for (int level = 0; level < 4; level++) Manager.showAdvertIfNeeded();
 		Assert.Equal(new[] { "ChartBoost: interstitial shown at default", "ChartBoost: more apps shown" }, Printed(" shown"));
 	}
